@@ -1,0 +1,9 @@
+/// <summary>
+/// Auto-tiling modes for world generation: corner, slope or background tiles.
+/// </summary>
+public enum AutoTileMode
+{
+    Corner,
+    Slope,
+    Background
+}

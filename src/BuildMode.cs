@@ -1,0 +1,9 @@
+/// <summary>
+/// Build placement modes: none, normal, or crafting limited to floors.
+/// </summary>
+public enum buildMode
+{
+
+    None, Normal, OnlyFloorCraft
+
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+public class FloatedText : MonoBehaviour
+{
+    public Object textPrefab;
+
+    private static FloatedText _instance;
+    public static FloatedText Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<FloatedText>();
+                if (_instance == null)
+                {
+                    _instance = FindObjectOfType<FloatedText>();
+                }
+            }
+
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// Creates floting text above player
+    /// </summary>
+    /// <param name="inputText">Text to be displayed</param>
+    public void PrintText(string inputText)
+    {
+        GameObject obj = Instantiate(textPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        obj.GetComponent<UnityEngine.UI.Text>().text = inputText;
+        obj.transform.SetParent(this.transform);
+        obj.transform.localPosition = new Vector3(130, 0,0);
+    }
+}
+
+/// <summary>
+/// Item that floats and dies over time
+/// </summary>
+public class FloatedTextItem : MonoBehaviour
+{
+    void Update()
+    {
+        //Moves the text down by delta time (makes if float) in 20 units per second 
+        Vector3 t = transform.position;
+        t.y -= 20 * Time.deltaTime;
+        transform.position = t;
+
+        //Makes the text fade in speed 0.5 alpha units per second
+        Color d = GetComponent<UnityEngine.UI.Text>().color;
+        d.a -= 0.5f * Time.deltaTime;
+        GetComponent<UnityEngine.UI.Text>().color = d;
+
+        //Remove the item if it's alpha is fully transparent
+        if (d.a <= 0)
+        {
+            Destroy(this.gameObject);
+        }
+    }
+}

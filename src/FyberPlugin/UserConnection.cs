@@ -1,0 +1,10 @@
+/*
+ * Connection type values for a Fyber user profile: wifi or 3G.
+ */
+namespace FyberPlugin{
+    public enum UserConnection
+    {
+        wifi,
+        three_g
+    }
+}

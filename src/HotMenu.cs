@@ -1,0 +1,9 @@
+/*
+ * Declares an empty component with no fields or behavior of its own.
+ */
+using UnityEngine;
+
+public class HotMenu : MonoBehaviour
+{
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapaPoint : MonoBehaviour
+{
+    public MapPointHolder.MapPointType type;
+}
