@@ -164,7 +164,7 @@ public class BotController : MonoBehaviour
 
     void Update()
     {
-        if (GameController.Instance.playerData.gameState != GameState.Plaing)
+        if (GameController.Instance.playerData.gameState != GameState.Play)
         {
             return;
         }

@@ -1,10 +1,10 @@
 /// <summary>
-/// Bot kinds by movement: ground, bird or fish.
+/// Bot kinds by movement: ground, bird or fish, or a tamed animal.
 /// </summary>
 public enum BotType
 
 {
 
-    Ground, Bird, Fish
+    Ground, Bird, Fish, TamedAnimal
 
 }

@@ -24,6 +24,7 @@ public class DataLoader : MonoBehaviour {
 				recipes = new CraftingRecipe[strLines.Length];
 				for (int i = 0; i<recipes.Length; i++) {
 					strLine = strLines[i].Split('\t');
+					recipes[i] = new CraftingRecipe();
 				}
 			} else if (k == 50) {
 				for (int i = 0; i<strLines.Length; i++) {
@@ -39,6 +40,7 @@ public class DataLoader : MonoBehaviour {
 				for (int i = 0; i<strLines.Length; i++) {
 					strLine = strLines[i].Split('\t');
 					for (int j = 0; j<((strLine.Length - 1)/2); j++) {
+						recipes[i].ingredients[j] = new CraftingIngredient();
 						recipes[i].ingredients[j].type = (ItemType)System.Enum.Parse(typeof(ItemType),strLine[j*2+1]);
 						recipes[i].ingredients[j].count = int.Parse(strLine[j*2+2]);
 					}

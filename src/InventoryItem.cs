@@ -123,7 +123,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     private void OnEnable()
     {
-        if (itemStats.itemClass == ItemClass.Tool)
+        if (itemStats.itemClass == ItemClass.Weapon)
         {
             var _currentWeapon = GameController.Instance.weaponController.GetNumber(itemStats.type);
             if (_currentWeapon >= 0)
@@ -285,7 +285,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     public void CheckCrystal()
     {
-        if (itemStats.itemClass == ItemClass.Tool)
+        if (itemStats.itemClass == ItemClass.Weapon)
         {
             foreach (var item in GameController.Instance.weaponController.weapons)
             {

@@ -22,7 +22,7 @@ public enum ItemType
     SmallBag, Bag, BigBag, Bone, Slime, AntiRad, SWD,
     Knife_1, Hammer_s, Hammer_b, Bat, Plunger, CrowBar, Shovel, HockeyStick, Pipe, Ak, Pistol_01, Mp5,
     PistolBullet, RifleBullet, GunPowder, FlintPowder,
-    MagicCrystal = 700, BRaft, BPlant, BDesalter
+    MagicCrystal = 700, BRaft, BPlant, BDesalter, None
 }
 
 public enum itemsGrade
