@@ -160,6 +160,7 @@ public static class GameScene
         w.weaponObject = Obj("Model", go.transform);
         w.weaponObject.AddComponent<MeshFilter>().mesh = new Mesh { name = type.ToString() };
         w.attackDistance = 2f; w.shootDelay = 0.5f; w.swingTime = 0.5f;
+        typeof(Weapon).GetField("_ResourcesCoafW", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(w, 1f);
         return w;
     }
 
@@ -319,7 +320,8 @@ public static class GameScene
         strength.screenItem = UI<ScreenItem>("ScreenItem", game.transform);
         strength.screenItem.PercentText = UI<Text>("Percent", strength.screenItem.transform);
         strength.screenItem.FillArea = UI<Image>("Fill", strength.screenItem.transform);
-        gc.playerData.WeaponStats = strength;
+        // Shown only for guns and bows; the durability panel above must keep running for every weapon.
+        gc.playerData.WeaponStats = UI<Text>("WeaponStats", game.transform);
 
         var inventory = Obj("Inventory", canvas.transform);
         gc.inventorypanel = inventory;

@@ -91,7 +91,7 @@ public class Desalter : MonoBehaviour
 
             SetEmmision((progress / desalterTime) * 3);
 
-            if (progress > desalterTime)
+            if (progress >= desalterTime)
             {
                 tempWater.SetActive(true);
                 clock.SetActive(false);

@@ -3,8 +3,10 @@
  * level and day, and the item operations (loot, consume, equip, eat, wear, build, craft) that keep
  * PlayerData's counts, the backpack, the hot panel and the equipped panel in step. The backpack's
  * counts win over counterGathered wherever the backpack is found, since reloads and the box move
- * items through it directly. At start it loads the fog of war (a new mask when none is saved) and
- * the saved builds; the fog mask is saved when the application pauses or quits.
+ * items through it directly. At start, while the inventory is still shown, it lays out the
+ * backpack's empty slots and shows the weapon in hand in the equipped panel, then loads the fog of
+ * war (a new mask when none is saved) and the saved builds; the fog mask is saved when the
+ * application pauses or quits.
  */
 using System.Collections;
 using System.Linq;
@@ -83,6 +85,11 @@ public class GameController : MonoBehaviour
 
     void Start()
     {
+        if (InventoryBackpack.Instance != null)
+        {
+            InventoryBackpack.Instance.UpdateEmptyButtons();
+        }
+        ShowEquipped(weaponController.currentWeaponType);
         if (fogOfWar != null)
         {
             fogOfWar.LoadMask(LoadFogMask());
@@ -252,9 +259,12 @@ public class GameController : MonoBehaviour
     public void Equip(ItemType type)
     {
         weaponController.ChangeWeaponTo(type);
+        ShowEquipped(weaponController.currentWeaponType);
+    }
 
+    void ShowEquipped(ItemType current)
+    {
         InventoryEquipped equipped = InventoryEquipped.Instance;
-        ItemType current = weaponController.currentWeaponType;
         ItemStats stats;
         if (equipped == null || InventoryBackpack.Instance == null || !ItemsSetup.Instance.itemsDictionary.TryGetValue(current, out stats))
         {

@@ -75,6 +75,7 @@ public class IntroAndSkip : MonoBehaviour
             playIntro.FinishCamera();
             gameController.SwitchIntro(true);
             gameController.OpenTutor();
+            currentPage++;
         }
         else
         {

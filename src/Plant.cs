@@ -117,9 +117,9 @@ public class Plant : MonoBehaviour
             clockText.text = string.Format("{0}:{1:00}", minutes, seconds);
 
             progress += Time.deltaTime;
-            // Once progress passes the grow time, the clock hides and the resource shows, and the
+            // Once progress reaches the grow time, the clock hides and the resource shows, and the
             // condition above stops further updates.
-            if (progress > plantGrowTime)
+            if (progress >= plantGrowTime)
             {
                 clock.SetActive(false);
                 resource.SetActive(true);

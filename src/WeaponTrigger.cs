@@ -24,12 +24,13 @@ public class WeaponTrigger : MonoBehaviour {
 		else if (other.tag == "Tree"){
 			TreeController VC = other.GetComponentInParent<TreeController>();
 			WeaponsStrenght.Instance.Breaking(weapon.DurabilityOnUse);
+			float demage = 0;
 			if (!VC.isWater){
 				float weW = weapon.baseDamage * weapon.ResourcesCoafW;
 				float weS = weapon.baseDamage * weapon.ResourcesCoafS;
-				float demage = VC.ArmorClassW * weW + VC.ArmorClassS * weS;
-				VC.ChangeHealth(-demage);
+				demage = VC.ArmorClassW * weW + VC.ArmorClassS * weS;
 			}
+			VC.ChangeHealth(-demage);
 			weaponController.meleeTrigger.enabled = false;
             weapon.swingDone = true;
 		}

@@ -1,0 +1,386 @@
+// Covers J7 Building, J8 Saved builds, J16 Boxes, J17 Pickups, J18 Planting and desalting, J19 Vehicles.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class BuildingTests : SceneTest
+{
+    static GameObject Player { get { return GameController.Instance.pltr.gameObject; } }
+    static InventoryBackpack Backpack { get { return InventoryBackpack.Instance; } }
+
+    // Uses the item from the backpack as its button does, then presses the build button.
+    static GameObject Place(ItemType type)
+    {
+        Backpack.itemsDictionary[type].ItemClick();
+        var creator = Object.FindObjectOfType<Creator>();
+        var obj = creator.obj;
+        FrameDriver.Step();
+        creator.CreateObj();
+        FrameDriver.Step();
+        return obj;
+    }
+
+    // Brings the loot within the player's reach and presses the loot button.
+    static void Take(GameObject loot)
+    {
+        Player.SendMessage("OnTriggerEnter", loot.GetComponent<Collider>());
+        GameController.Instance.TakeLoot();
+        FrameDriver.Step();
+    }
+
+    static LootItem OpenBox(GameObject box)
+    {
+        Player.SendMessage("OnTriggerEnter", box.GetComponent<Collider>());
+        GameController.Instance.TakeLoot();
+        return box.GetComponent<LootItem>();
+    }
+
+    static GameObject LootPrefab(string name, ItemType type)
+    {
+        var p = GameScene.Prefab(name);
+        p.AddComponent<BoxCollider>().isTrigger = true;
+        var loot = p.AddComponent<LootItem>();
+        loot.type = new[] { type };
+        loot.count = new[] { 1 };
+        return p;
+    }
+
+    static string LastJournalText()
+    {
+        return LootJournal.Instance.GetComponentsInChildren<LootJournalItem>().Last().text.text;
+    }
+
+    [Fact]
+    public void J7_Building_places_the_prefab_on_the_grid_consumes_records_and_cancels()
+    {
+        var gc = StartGame();
+        gc.LootTheItem(ItemType.BFloor, 2);
+        gc.pltr.position = new Vector3(1.3f, 2f, 0.2f); // build target at (1.3, 2, 3.2)
+        var floor = Place(ItemType.BFloor);
+
+        Assert.StartsWith("Floor", floor.name);
+        Assert.Equal(new Vector3(1f, 2f, 3f), floor.transform.position);
+        Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
+        Assert.Same(floor, gc.buildsaver.builds.Single().G_O);
+        Assert.Equal(Vector3.zero, gc.btnCreator.transform.localScale);
+
+        Backpack.itemsDictionary[ItemType.BFloor].ItemClick();
+        var creator = Object.FindObjectOfType<Creator>();
+        var ghost = creator.obj;
+        Assert.Equal(Vector3.one, gc.btnCreatorCancel.transform.localScale);
+        creator.CancelCreate();
+        FrameDriver.Step();
+        Assert.True(ghost == null);
+        Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
+        Assert.Single(gc.buildsaver.builds);
+        Assert.Equal(Vector3.zero, gc.btnCreatorCancel.transform.localScale);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    static RaftReference Point(Transform part, int dx, int dy)
+    {
+        var r = GameScene.Obj("Point", part).AddComponent<RaftReference>();
+        r.dx = dx; r.dy = dy;
+        return r;
+    }
+
+    [Fact]
+    public void J7_Raft_part_takes_parent_cell_plus_offset_and_hides_taken_points()
+    {
+        StartGame();
+        var raft = RaftController.Instance;
+        var first = raft.parts[0];
+        var east = Point(first.transform, 1, 0);
+        var north = Point(first.transform, 0, 1);
+        var part = GameScene.Obj("RaftPart2", null).AddComponent<RaftPart>();
+        part.neighbor = GameScene.Obj("Neighbor", part.transform, false);
+        var back = Point(part.transform, -1, 0);
+        var edge = Point(part.transform, 2, 0);
+        var free = Point(part.transform, 0, -1);
+
+        raft.BuildRaftPart(part.gameObject, first, east);
+        FrameDriver.Step(5, 0.05f);
+
+        Assert.Equal(1, part.x);
+        Assert.Equal(0, part.y);
+        Assert.Same(raft.transform, part.transform.parent);
+        Assert.Contains(part, raft.parts);
+        Assert.True(part.neighbor.activeSelf);
+        Assert.False(east.gameObject.activeSelf);
+        Assert.False(back.gameObject.activeSelf);
+        Assert.False(edge.gameObject.activeSelf);
+        Assert.True(north.gameObject.activeSelf);
+        Assert.True(free.gameObject.activeSelf);
+        var enter = raft.GetComponent<VehicleBoat>().enterButton.GetComponent<BoxCollider>();
+        Assert.Equal(new Vector3(5.42f, 5.5f, 0f), enter.center);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    [Fact]
+    public void J8_Saved_builds_are_cleared_when_destroyed_and_stand_again_after_restart()
+    {
+        var gc = StartGame();
+        gc.LootTheItem(ItemType.BFloor, 1);
+        gc.LootTheItem(ItemType.Campfire, 1);
+        gc.LootTheItem(ItemType.BBox, 1);
+        gc.LootTheItem(ItemType.Wood, 3);
+        gc.pltr.position = new Vector3(4f, 2f, 0f);
+        Place(ItemType.BFloor);
+        gc.pltr.position = new Vector3(6f, 2f, 0f);
+        var box = Place(ItemType.BBox);
+        gc.pltr.position = new Vector3(8f, 2f, 0f);
+        var fire = Place(ItemType.Campfire);
+        Assert.Equal(3, gc.buildsaver.builds.Length);
+
+        // A build that can be chopped down is cleared from the record when it goes.
+        var tree = fire.AddComponent<TreeController>();
+        tree.loot = GameScene.Recipe(ItemType.None, RecipeList.Main, ItemType.Stone, 1);
+        FrameDriver.Step();
+        tree.ChangeHealth(-10);
+        FrameDriver.Step();
+        Assert.True(fire == null);
+        Assert.Equal(2, gc.buildsaver.builds.Length);
+
+        OpenBox(box);
+        InventoryBackpackBox.Instance.itemsDictionary[ItemType.Wood].ItemClick();
+        gc.weaponController.CloseInventory();
+        FrameDriver.Step();
+
+        FrameDriver.Reset();
+        gc = StartGame();
+        var builds = gc.buildsaver.builds;
+        Assert.Equal(new[] { ItemType.BFloor, ItemType.BBox }, builds.Select(b => b.it));
+        Assert.StartsWith("Floor", builds[0].G_O.name);
+        Assert.Equal(new Vector3(4f, 2f, 3f), builds[0].G_O.transform.position);
+        Assert.Equal(new Vector3(6f, 2f, 3f), builds[1].G_O.transform.position);
+        Assert.Null(GameObject.Find("Campfire(Clone)"));
+        var loot = builds[1].G_O.GetComponent<LootItem>();
+        Assert.True(loot.isBox);
+        Assert.Equal(new[] { ItemType.Wood }, loot.type);
+        Assert.Equal(new[] { 3 }, loot.count);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    [Fact]
+    public void J16_Box_opens_beside_the_backpack_moves_items_both_ways_and_keeps_contents()
+    {
+        var gc = StartGame();
+        gc.LootTheItem(ItemType.BBox, 1);
+        gc.LootTheItem(ItemType.Wood, 3);
+        gc.LootTheItem(ItemType.Stone, 2);
+        var box = Place(ItemType.BBox);
+        var loot = OpenBox(box);
+
+        var pack = BoxPack.Instance;
+        var side = InventoryBackpackBox.Instance;
+        var counter = Object.FindObjectOfType<BoxCounter>().GetComponent<Text>();
+        Assert.True(gc.weaponController.BoxPanel.activeSelf);
+        Assert.False(gc.plaingpanel.activeSelf);
+        Assert.Empty(pack.itemsDictionary);
+        Assert.Equal(3, side.itemsDictionary[ItemType.Wood].count);
+        Assert.Equal(2, side.itemsDictionary[ItemType.Stone].count);
+
+        side.itemsDictionary[ItemType.Wood].ItemClick();
+        side.itemsDictionary[ItemType.Stone].ItemClick();
+        FrameDriver.Step();
+        Assert.Equal(3, pack.itemsDictionary[ItemType.Wood].count);
+        Assert.Equal(2, pack.itemsDictionary[ItemType.Stone].count);
+        Assert.False(Backpack.HaveItem(ItemType.Wood));
+        Assert.False(side.HaveItem(ItemType.Wood));
+        Assert.Equal("2 / 8", counter.text);
+
+        pack.itemsDictionary[ItemType.Stone].ItemClick();
+        FrameDriver.Step();
+        Assert.False(pack.HaveItem(ItemType.Stone));
+        Assert.Equal(2, Backpack.itemsDictionary[ItemType.Stone].count);
+        Assert.Equal(2, side.itemsDictionary[ItemType.Stone].count);
+        Assert.Equal("1 / 8", counter.text);
+
+        gc.weaponController.CloseInventory();
+        FrameDriver.Step();
+        Assert.False(gc.weaponController.BoxPanel.activeSelf);
+        Assert.True(gc.plaingpanel.activeSelf);
+        Assert.Equal(new[] { ItemType.Wood }, loot.type);
+        Assert.Equal(new[] { 3 }, loot.count);
+        Assert.True(box != null);
+
+        OpenBox(box);
+        Assert.Equal(3, BoxPack.Instance.itemsDictionary[ItemType.Wood].count);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    [Fact]
+    public void J17_Pickups_take_a_dead_animal_into_the_backpack()
+    {
+        var gc = StartGame();
+        var deer = Object.Instantiate(GameScene.Animal("Deer", GameScene.prefabs), new Vector3(0f, 0f, 3f), Quaternion.identity);
+        var loot = deer.GetComponent<LootItem>();
+        bool collected = false;
+        loot.afterCollect = new UnityEngine.Events.UnityEvent();
+        loot.afterCollect.AddListener(() => collected = true);
+        FrameDriver.Step();
+
+        Player.SendMessage("OnTriggerEnter", deer.GetComponent<Collider>());
+        Assert.False(gc.btnLoot.activeSelf); // alive: nothing to take
+
+        deer.GetComponent<BotController>().GetHit(100);
+        FrameDriver.Step();
+        Take(deer);
+        Assert.Equal(2, Backpack.itemsDictionary[ItemType.Meat].count);
+        Assert.True(collected);
+        Assert.True(deer == null);
+        Assert.False(gc.btnLoot.activeSelf);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    [Fact]
+    public void J17_Pickups_leave_what_does_not_fit_and_hide_the_button_out_of_reach()
+    {
+        var gc = StartGame();
+        gc.LootTheItem(ItemType.Wood, 1);
+        gc.playerData.InventoryMaxSize = 1;
+        var barrel = Object.Instantiate(LootPrefab("Crate", ItemType.Meat));
+        FrameDriver.Step();
+
+        Take(barrel);
+        Assert.True(barrel != null);
+        Assert.False(Backpack.HaveItem(ItemType.Meat));
+        Assert.Equal(1, barrel.GetComponent<LootItem>().count[0]);
+        Assert.True(gc.btnLoot.activeSelf);
+        Assert.Equal("Your inventory is full", LastJournalText());
+
+        Player.SendMessage("OnTriggerExit", barrel.GetComponent<Collider>());
+        Assert.False(gc.btnLoot.activeSelf);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    [Fact]
+    public void J18_Planting_and_desalting_count_down_and_taking_resets_the_spot()
+    {
+        var gc = StartGame();
+        var plant = GameScene.Obj("Plant", null).AddComponent<Plant>();
+        plant.plantPosition = GameScene.Obj("Place", plant.transform).transform;
+        plant.plantButtonTrigger = GameScene.Obj("PlantButton", plant.transform, false);
+        plant.clock = GameScene.Obj("Clock", plant.transform, false);
+        plant.arrow = GameScene.Obj("Arrow", plant.transform).transform;
+        plant.resource = GameScene.Obj("Resource", plant.transform, false);
+        plant.clockText = GameScene.UI<Text>("ClockText", plant.transform);
+        plant.plantPrefab = LootPrefab("CarrotPlant", ItemType.Carrot);
+        plant.plantPrefab.AddComponent<Animation>().AddClip("grow");
+        plant.plantGrowTime = 10f;
+
+        var desalter = GameScene.Obj("Desalter", null).AddComponent<Desalter>();
+        desalter.desalterButtonTrigger = GameScene.Obj("DesalterButton", desalter.transform, false);
+        desalter.particles = GameScene.UI<ParticleSystem>("Steam", desalter.transform);
+        desalter.water = LootPrefab("FreshWater", ItemType.Water);
+        desalter.water.transform.SetParent(desalter.transform, false);
+        desalter.clock = GameScene.Obj("Clock", desalter.transform, false);
+        desalter.arrow = GameScene.Obj("Arrow", desalter.transform).transform;
+        desalter.resource = GameScene.Obj("Resource", desalter.transform, false);
+        desalter.clockText = GameScene.UI<Text>("ClockText", desalter.transform);
+        desalter.desalterTime = 10f;
+        FrameDriver.Step();
+        Assert.True(plant.plantButtonTrigger.activeSelf);
+        Assert.True(desalter.desalterButtonTrigger.activeSelf);
+
+        plant.PlantSeed();
+        Assert.Equal("де семки?", LastJournalText());
+        Assert.False(plant.isGrow);
+
+        gc.LootTheItem(ItemType.CarrotSeed, 1);
+        plant.PlantSeed();
+        desalter.SetWater();
+        Assert.False(Backpack.HaveItem(ItemType.CarrotSeed));
+        Assert.False(plant.plantButtonTrigger.activeSelf);
+        Assert.True(plant.clock.activeSelf);
+        Assert.Equal(0.1f, plant.plant.GetComponent<Animation>()["grow"].speed, 4);
+
+        FrameDriver.Step(4, 1f);
+        Assert.Equal("0:08", plant.clockText.text);
+        Assert.Equal("0:07", desalter.clockText.text);
+        Assert.False(plant.resource.activeSelf);
+        FrameDriver.Step(6, 1f);
+        Assert.True(plant.resource.activeSelf);
+        Assert.False(plant.clock.activeSelf);
+        Assert.True(desalter.resource.activeSelf);
+
+        Take(plant.plant);
+        var water = desalter.GetComponentsInChildren<LootItem>().Last().gameObject;
+        Take(water);
+        Assert.Equal(1, Backpack.itemsDictionary[ItemType.Carrot].count);
+        Assert.Equal(1, Backpack.itemsDictionary[ItemType.Water].count);
+        Assert.True(plant.plantButtonTrigger.activeSelf);
+        Assert.Equal(-1f, plant.progress);
+        Assert.False(plant.resource.activeSelf);
+        Assert.True(desalter.desalterButtonTrigger.activeSelf);
+        Assert.Equal(-1f, desalter.progress);
+        Assert.False(desalter.resource.activeSelf);
+        Assert.Empty(FrameDriver.Errors);
+    }
+
+    static T Ride<T>(string name) where T : MonoBehaviour
+    {
+        var go = GameScene.Obj(name, null);
+        go.transform.position = new Vector3(0f, 0f, 10f);
+        go.AddComponent<Rigidbody>();
+        var v = go.AddComponent<T>();
+        var wheel = GameScene.Obj("Wheel", go.transform).transform;
+        var seat = GameScene.Obj("Seat", go.transform).transform;
+        seat.localPosition = Vector3.up;
+        if (v is VehicleCar car) { car.wheel = wheel; car.playerPlace = seat; car.speed = 100f; }
+        if (v is VehicleAirplane plane) { plane.wheel = wheel; plane.playerPlace = seat; plane.speed = 100f; plane.speedRot = 30f; }
+        return v;
+    }
+
+    [Fact]
+    public void J19_Vehicles_take_the_player_in_and_out_and_steer_with_forces()
+    {
+        var gc = StartGame();
+        var player = Player;
+        var body = player.GetComponent<Rigidbody>();
+        var raft = RaftController.Instance;
+        var boat = raft.GetComponent<VehicleBoat>();
+        boat.Enter(); // the enter button's handlers
+        raft.ChangeRaftMode(true);
+        Assert.False(body.useGravity);
+        Assert.False(player.GetComponent<CharacterController>().enabled);
+        Assert.False(player.GetComponent<FirstPersonController>().enabled);
+        Assert.False(boat.enterButton.activeSelf);
+        Assert.True(boat.exitButton.activeSelf);
+        Assert.Same(raft.transform, player.transform.parent);
+
+        var car = Ride<VehicleCar>("Car");
+        var plane = Ride<VehicleAirplane>("Plane");
+        car.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Assert.True(car.inCar);
+        Assert.Equal(Vector3.one, GameObject.Find("ButtonExitFromVehicle").transform.localScale);
+        plane.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Assert.True(plane.inAirplane);
+
+        CrossPlatformInputManager.SetAxis("Vertical", 1f);
+        FrameDriver.Step(3, 0.02f);
+        CrossPlatformInputManager.SetAxis("Vertical", 0f);
+        Assert.True(raft.GetComponent<Rigidbody>().velocity.z > 0f);
+        Assert.True(plane.inAir);
+        Assert.True(plane.GetComponent<Rigidbody>().velocity.z > 0f);
+        Assert.NotEqual(0f, plane.transform.eulerAngles.x);
+        Assert.Equal(Vector3.zero, car.GetComponent<Rigidbody>().velocity); // out: no push
+
+        boat.Exit(); // the exit button's handlers
+        raft.ChangeRaftMode(false);
+        car.SetInCarFalse();
+        plane.SetInCarFalse();
+        Assert.True(body.useGravity);
+        Assert.True(player.GetComponent<CharacterController>().enabled);
+        Assert.True(player.GetComponent<FirstPersonController>().enabled);
+        Assert.True(boat.enterButton.activeSelf);
+        Assert.False(boat.exitButton.activeSelf);
+        Assert.Null(player.transform.parent);
+        Assert.Equal(Vector3.zero, GameObject.Find("ButtonExitFromVehicle").transform.localScale);
+        Assert.True(raft.GetComponent<Rigidbody>().isKinematic);
+        Assert.Empty(FrameDriver.Errors);
+    }
+}
