@@ -277,7 +277,7 @@ public static class GameScene
         gc.ScreenGameGUI = game;
         gc.plaingpanel = Obj("PlayingPanel", game.transform);
         gc.btnLoot = Obj("ButtonLoot", game.transform, false);
-        gc.btnLoot.AddComponent<Button>();
+        gc.btnLoot.AddComponent<Button>().onClick.AddListener(gc.TakeLoot);
         gc.btnSleep = Obj("ButtonSleep", game.transform, false);
         gc.btnSleep.AddComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry());
         gc.textSleeping = Obj("TextSleeping", game.transform, false);
@@ -400,7 +400,7 @@ public static class GameScene
     // A ground animal that gives meat when killed.
     public static GameObject Animal(string name, Transform parent)
     {
-        var go = Obj(name, parent);
+        var go = Obj(name, parent, false);
         go.tag = "Animal";
         go.AddComponent<CapsuleCollider>().direction = 1;
         go.AddComponent<Rigidbody>();
@@ -422,6 +422,7 @@ public static class GameScene
         bar.gameObject.AddComponent<MeshRenderer>();
         bar.barIndicatorTransform = Obj("Indicator", bar.transform).transform;
         bar.barBackTransform = Obj("Back", bar.transform).transform;
+        go.SetActive(true);
         return go;
     }
 

@@ -27,14 +27,14 @@ public class BuildingTests : SceneTest
     static void Take(GameObject loot)
     {
         Player.SendMessage("OnTriggerEnter", loot.GetComponent<Collider>());
-        GameController.Instance.TakeLoot();
+        GameController.Instance.btnLoot.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         FrameDriver.Step();
     }
 
     static LootItem OpenBox(GameObject box)
     {
         Player.SendMessage("OnTriggerEnter", box.GetComponent<Collider>());
-        GameController.Instance.TakeLoot();
+        GameController.Instance.btnLoot.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         return box.GetComponent<LootItem>();
     }
 
