@@ -22,7 +22,7 @@ public static class GameScene
         root.SetActive(false);
 
         BuildItems(root.transform);
-        new GameObject("WaterProDaytime").transform.SetParent(root.transform);
+        Obj("WaterProDaytime", root.transform);
         Obj("GlobalFire", root.transform);
         Obj("sndDie", root.transform).AddComponent<AudioSource>();
         Obj("ButtonExitFromVehicle", root.transform);
@@ -191,7 +191,7 @@ public static class GameScene
         cam.AddComponent<AudioSource>();
         gc.cameraAnimator = cam.AddComponent<Animator>();
         var under = cam.AddComponent<UnderwaterCamera>();
-        under.WaterUp = GameObject.Find("WaterProDaytime") ?? root.Find("WaterProDaytime").gameObject;
+        under.WaterUp = root.Find("WaterProDaytime").gameObject;
         under.WaterDown = Obj("WaterDown", cam.transform, false);
         under.seagull = Obj("Seagull", cam.transform).AddComponent<AudioSource>();
         under.waterBreeze = new[] { Obj("Breeze", cam.transform).AddComponent<AudioSource>() };
@@ -250,7 +250,6 @@ public static class GameScene
         boat.exitButton = Obj("ExitRaft", raft.transform, false);
         boat.inVehiclePosition = boat.outVehiclePosition = raft.transform;
         var raftController = raft.AddComponent<RaftController>();
-        raftController.parts = new List<RaftPart>();
         var first = Obj("RaftPart", raft.transform).AddComponent<RaftPart>();
         first.neighbor = Obj("Neighbor", first.transform, false);
         raftController.parts.Add(first);
@@ -261,8 +260,7 @@ public static class GameScene
         var item = Prefab(name);
         item.AddComponent<Image>();
         item.AddComponent<CanvasGroup>();
-        var inv = item.AddComponent<InventoryItem>();
-        inv.itemStats = new ItemStats();
+        item.AddComponent<InventoryItem>();
         UI<Image>("Image", item.transform);
         UI<Text>("Count", item.transform);
         UI<Image>("Bar", item.transform);
@@ -314,7 +312,7 @@ public static class GameScene
         xp.AddComponent<Text>();
         xp.AddComponent<TextXP>().ind = UI<Image>("Indicator", xp.transform);
         Obj("TextLevel", game.transform).AddComponent<Text>().gameObject.AddComponent<TextLevel>();
-        var hot = UI<InventoryHotPanel>("HotPanel", game.transform);
+        UI<InventoryHotPanel>("HotPanel", game.transform);
         var strength = UI<WeaponsStrenght>("WeaponsStrenght", game.transform);
         strength.WC = gc.weaponController;
         strength.screenItem = UI<ScreenItem>("ScreenItem", game.transform);
@@ -376,8 +374,6 @@ public static class GameScene
         wc.inventoryPanel = inventory;
         wc.playingPanel = gc.plaingpanel;
         wc.BoxPanel = boxPanel;
-        inventory.AddComponent<HotMenu>();
-        hot.maxHotItemsCount = 4;
     }
 
     static WorldController.Resource Resource(string name, GameObject prefab, float p)
