@@ -59,6 +59,11 @@ public class BuildingTests : SceneTest
         var gc = StartGame();
         gc.LootTheItem(ItemType.BFloor, 2);
         gc.pltr.position = new Vector3(1.3f, 2f, 0.2f); // build target at (1.3, 2, 3.2)
+        var spot = GameScene.Obj("FloorSpot", null);
+        spot.transform.position = new Vector3(10f, 0f, 10f);
+        spot.AddComponent<BoxCollider>();
+        var spotMesh = spot.AddComponent<MeshRenderer>();
+        spot.AddComponent<CreatorMeshPlace>().meshes = new[] { new Mesh { name = "Floor" } };
         var floor = Place(ItemType.BFloor);
 
         Assert.StartsWith("Floor", floor.name);
@@ -66,14 +71,17 @@ public class BuildingTests : SceneTest
         Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
         Assert.Same(floor, gc.buildsaver.builds.Single().G_O);
         Assert.Equal(Vector3.zero, gc.btnCreator.transform.localScale);
+        Assert.False(spotMesh.enabled);
 
         Backpack.itemsDictionary[ItemType.BFloor].ItemClick();
         var creator = Object.FindObjectOfType<Creator>();
         var ghost = creator.obj;
         Assert.Equal(Vector3.one, gc.btnCreatorCancel.transform.localScale);
+        Assert.True(spotMesh.enabled); // a floor in hand shows the spots it fits
         creator.CancelCreate();
         FrameDriver.Step();
         Assert.True(ghost == null);
+        Assert.False(spotMesh.enabled);
         Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
         Assert.Single(gc.buildsaver.builds);
         Assert.Equal(Vector3.zero, gc.btnCreatorCancel.transform.localScale);
@@ -354,6 +362,8 @@ public class BuildingTests : SceneTest
 
         var car = Ride<VehicleCar>("Car");
         var plane = Ride<VehicleAirplane>("Plane");
+        car.transform.position = new Vector3(5f, 0f, 10f);
+        GameScene.Obj("Ground", null).AddComponent<BoxCollider>().transform.position = new Vector3(5f, -1f, 10f);
         car.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Assert.True(car.inCar);
         Assert.Equal(Vector3.one, GameObject.Find("ButtonExitFromVehicle").transform.localScale);
@@ -367,7 +377,8 @@ public class BuildingTests : SceneTest
         Assert.True(plane.inAir);
         Assert.True(plane.GetComponent<Rigidbody>().velocity.z > 0f);
         Assert.NotEqual(0f, plane.transform.eulerAngles.x);
-        Assert.Equal(Vector3.zero, car.GetComponent<Rigidbody>().velocity); // out: no push
+        Assert.False(car.inAir);
+        Assert.True(car.GetComponent<Rigidbody>().velocity.z > 0f);
 
         boat.Exit(); // the exit button's handlers
         raft.ChangeRaftMode(false);

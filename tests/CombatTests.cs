@@ -84,10 +84,12 @@ public class CombatTests : SceneTest
         var gun = wc.GetCurrentWeapon();
         Assert.Equal(6, gun.bulletsInMag);
         gun.bulletsInMag = 1;
+        var target = Animal(new Vector3(0, 2.8f, 10));
         wc.SetFire(true);
         FrameDriver.Step();
         wc.SetFire(false);
         Assert.Equal(0, gun.bulletsInMag);
+        Assert.True(target.HealthCurrent < target.HealthMax);
         FrameDriver.Step(30, 0.05f);
         Assert.Equal(6, gun.bulletsInMag);
         Assert.Equal(1, Count(ItemType.PistolBullet));

@@ -230,6 +230,12 @@ public class InventoryTests : SceneTest
         Assert.Equal(1, Bag(ItemType.MagicCrystal).count);
         Assert.NotNull(Bag(ItemType.Club).crystalSprite);
         Assert.NotNull(InventoryEquipped.Instance.itemsDictionary[ItemType.Club].crystalSprite);
+        gc.Equip(ItemType.Fists);
+        gc.Equip(ItemType.Club); // its model is still inactive when the particles take its mesh
+        var ps = MagicWeaponParticles.Instance.GetComponent<ParticleSystem>();
+        Assert.Equal(ItemType.Club, gc.weaponController.currentWeaponType);
+        Assert.True(ps.emission.enabled);
+        Assert.Same(club.weaponObject.GetComponent<MeshFilter>().sharedMesh, ps.shape.mesh);
         FrameDriver.Step();
         Assert.Empty(FrameDriver.Errors);
     }
