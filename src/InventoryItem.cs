@@ -158,6 +158,9 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     public void OnBeginDrag(PointerEventData eventData)
     {
+        itemBeingDragged = Instantiate(this, transform.position, transform.rotation, floatingParent);
+        itemBeingDragged.parentInventory = parentInventory;
+        StartCoroutine(PrepareToDrag());
     }
 
     IEnumerator PrepareToDrag()
@@ -176,10 +179,16 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     public void OnDrag(PointerEventData eventData)
     {
+        itemBeingDragged.transform.position = eventData.position;
     }
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (itemBeingDragged.transform.parent == floatingParent)
+        {
+            Destroy(itemBeingDragged.gameObject);
+        }
+        itemBeingDragged = null;
     }
 
     public void ItemClick()

@@ -166,6 +166,7 @@ public class RecipeDetails : MonoBehaviour
         }
         LANRIDORFlurry.Instance.pSetEventKeyVal("Craft Item", recipe.result.ToString());
     }
+        Set(recipe);
     }
     public bool CheckCanCraft()
     {

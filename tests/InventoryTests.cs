@@ -2,6 +2,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class InventoryTests : SceneTest
@@ -17,6 +18,18 @@ public class InventoryTests : SceneTest
         FrameDriver.Step();
         var bp = InventoryBackpack.Instance.transform;
         return Enumerable.Range(0, bp.childCount).Count(i => bp.GetChild(i).GetComponent<InventoryItem>() == null);
+    }
+
+    // As the event system drives a drag: begin, frames of dragging, the drop on a panel, end.
+    static void Drag(InventoryItem item, InventoryPanel target)
+    {
+        var e = new PointerEventData();
+        item.OnBeginDrag(e);
+        FrameDriver.Step();
+        item.OnDrag(e);
+        if (target != null) target.OnDrop(e);
+        item.OnEndDrag(e);
+        FrameDriver.Step();
     }
 
     static bool Journal(string text)
@@ -44,17 +57,21 @@ public class InventoryTests : SceneTest
         Assert.Equal(18, EmptySlots());
         Assert.Equal("2 / 20", CountText());
 
-        // Dropping the food button on the hot panel puts it there; its count follows the backpack.
+        // Dragging the food onto the hot panel puts a button there and the backpack keeps its own;
+        // wood is refused and a drag dropped nowhere changes nothing. Eating from the hot panel
+        // lowers both counts.
         var hot = InventoryHotPanel.Instance;
-        InventoryItem.itemBeingDragged = Bag(ItemType.Coconut);
-        hot.OnDrop(null);
-        InventoryItem.itemBeingDragged = Bag(ItemType.Wood);
-        hot.OnDrop(null);
-        InventoryItem.itemBeingDragged = null;
+        Drag(Bag(ItemType.Coconut), null);
+        Drag(Bag(ItemType.Coconut), hot);
+        Drag(Bag(ItemType.Wood), hot);
         Assert.True(hot.HaveItem(ItemType.Coconut));
         Assert.False(hot.HaveItem(ItemType.Wood));
-        gc.ConsumeItem(ItemType.Coconut);
+        Assert.Equal(2, InventoryBackpack.Instance.GetComponentsInChildren<InventoryItem>().Length);
+        Assert.Equal(0, InventoryItem.floatingParent.childCount);
+        Assert.Equal(18, EmptySlots());
+        hot.itemsDictionary[ItemType.Coconut].ItemClick();
         Assert.Equal(1, hot.itemsDictionary[ItemType.Coconut].count);
+        Assert.Equal("1", Bag(ItemType.Coconut).countText.text);
         gc.ConsumeItem(ItemType.Coconut);
         Assert.False(hot.HaveItem(ItemType.Coconut));
         Assert.Null(Bag(ItemType.Coconut));
@@ -68,6 +85,13 @@ public class InventoryTests : SceneTest
         Bag(ItemType.Club).ItemClick();
         Assert.Equal(ItemType.Club, gc.weaponController.currentWeaponType);
         Assert.True(InventoryEquipped.Instance.HaveItem(ItemType.Club));
+        // Dragging a weapon onto the equipped panel equips it in place of the other.
+        gc.LootTheItem(ItemType.FishingPole, 1);
+        gc.inventorypanel.SetActive(true);
+        Drag(Bag(ItemType.FishingPole), InventoryEquipped.Instance);
+        Assert.Equal(ItemType.FishingPole, gc.weaponController.currentWeaponType);
+        Assert.Equal(new[] { ItemType.FishingPole }, InventoryEquipped.Instance.itemsDictionary.Keys);
+        Assert.NotNull(Bag(ItemType.FishingPole));
 
         // Full: a new kind is refused, more of a held kind is taken.
         pd.InventoryMaxSize = pd.InventorySize;
@@ -77,7 +101,7 @@ public class InventoryTests : SceneTest
         Assert.True(Journal("Your inventory is full"));
         gc.LootTheItem(ItemType.Wood, 1);
         Assert.Equal(4, Bag(ItemType.Wood).count);
-        Assert.Equal(2, pd.InventorySize);
+        Assert.Equal(3, pd.InventorySize);
         Assert.Empty(FrameDriver.Errors);
     }
 
@@ -174,9 +198,14 @@ public class InventoryTests : SceneTest
         Assert.Equal(1, Bag(ItemType.Rope).count);
         Assert.Null(Bag(ItemType.Fiber));
         Assert.Equal(club.DurabilityMax - 1f, club.Durability);
+        // The open recipe shows the new counts and cannot be crafted again.
+        Assert.Equal("Fiber 0/3", details.ingredients[0].text.text);
+        Assert.False(details.CheckCanCraft());
+        Assert.Equal(Color.red, details.CraftButton.color);
 
         // A worn-out tool breaks: it leaves the backpack and its durability is reset.
         gc.LootTheItem(ItemType.Fiber, 3);
+        details.Set(rope);
         club.Durability = 1f;
         details.Craft();
         Wait(gc.craftCooldown);
