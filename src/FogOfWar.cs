@@ -102,7 +102,7 @@ public class FogOfWar : MonoBehaviour
         if (timer > 0)
         {
             timer -= Time.unscaledDeltaTime;
-            if (timer < 0)
+            if (timer <= 0)
             {
                 UpdateFog();
                 timer = UPDATE_TIME;

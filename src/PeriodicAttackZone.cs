@@ -9,7 +9,7 @@ public class PeriodicAttackZone : MonoBehaviour {
 		if (attackTime > 0)
 		{
 			attackTime -= Time.deltaTime;
-			if (attackTime < 0)
+			if (attackTime <= 0)
 			{
 				GameController.Instance.playerData.ChangeHealth(-damage, true, true, "area");
 				attackTime = period;

@@ -40,7 +40,7 @@ public class VehicleAirplane : MonoBehaviour {
 		
 		btn.transform.localScale = new Vector3(0f, 0f, 0f);
 		
-		pltr.rotation = Quaternion.Euler(0f, pltr.rotation.y, 0f);
+		pltr.rotation = Quaternion.Euler(0f, pltr.rotation.eulerAngles.y, 0f);
 		
 		
 	}

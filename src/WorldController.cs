@@ -106,13 +106,15 @@ public class WorldController : MonoBehaviour {
             part.dx -= dx;
             part.dy -= dy;
             // A part two cells away has left the ring. For a move of +1, a part at -1 becomes -2
-            // and then +1 after adding three, which places it on the new far edge.
+            // and then +1 after adding three, which places it on the new far edge. Only the axis
+            // it left by shifts.
             if (Mathf.Abs(part.dx) >= 2 || Mathf.Abs(part.dy) >= 2)
             {
                 part.Clean();
-                part.transform.position = new Vector3(Mathf.Floor((part.transform.position.x + 25f) / GRID_SIZE + dx * 3) * GRID_SIZE, 0, Mathf.Floor((part.transform.position.z + 25f) / GRID_SIZE + dy * 3) * GRID_SIZE);
-                part.dx += dx * 3;
-                part.dy += dy * 3;
+                int sx = Mathf.Abs(part.dx) >= 2 ? dx * 3 : 0, sy = Mathf.Abs(part.dy) >= 2 ? dy * 3 : 0;
+                part.transform.position = new Vector3(Mathf.Floor((part.transform.position.x + 25f) / GRID_SIZE + sx) * GRID_SIZE, 0, Mathf.Floor((part.transform.position.z + 25f) / GRID_SIZE + sy) * GRID_SIZE);
+                part.dx += sx;
+                part.dy += sy;
                 part.Generate();
             }
         }

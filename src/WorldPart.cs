@@ -37,7 +37,7 @@ public class WorldPart : MonoBehaviour
             if (island)
             {
                 PlayerPrefs.SetInt(k + "_isl" + i, island.islandIdent);
-                PlayerPrefs.SetInt(k + "_rot" + i, Mathf.FloorToInt(island.transform.localRotation.eulerAngles.y));
+                PlayerPrefs.SetInt(k + "_rot" + i, Mathf.RoundToInt(island.transform.localRotation.eulerAngles.y));
                 for (int j = 0; j < island.resources.Length; j++)
                 {
                     // Writes one key per resource slot; for example, point 2 slot 3 of tile "0 1"

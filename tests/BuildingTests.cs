@@ -371,8 +371,12 @@ public class BuildingTests : SceneTest
 
         boat.Exit(); // the exit button's handlers
         raft.ChangeRaftMode(false);
+        player.transform.rotation = Quaternion.Euler(10, 90, 0);
         car.SetInCarFalse();
+        Assert.Equal(90f, player.transform.eulerAngles.y, 1); // the heading stays
+        player.transform.rotation = Quaternion.Euler(0, 300, 0);
         plane.SetInCarFalse();
+        Assert.Equal(300f, player.transform.eulerAngles.y, 1);
         Assert.True(body.useGravity);
         Assert.True(player.GetComponent<CharacterController>().enabled);
         Assert.True(player.GetComponent<FirstPersonController>().enabled);

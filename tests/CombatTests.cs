@@ -272,6 +272,10 @@ public class CombatTests : SceneTest
         float health = data.healthCurrent;
         FrameDriver.Step(10, 0.1f);
         Assert.Equal(health, data.healthCurrent);
+        zone.period = 0.4f; // its timer lands on exactly 0
+        zone.SendMessage("OnTriggerEnter", PlayerCollider(gc));
+        FrameDriver.Step(3, 0.1f);
+        Assert.True(data.healthCurrent < health);
 
         zone.damage = 1000f;
         zone.SendMessage("OnTriggerEnter", PlayerCollider(gc));

@@ -13,7 +13,7 @@ public class WorldTests : SceneTest
         return string.Join(";", w.parts.Select(p => p.dx + "," + p.dy + ":" + string.Join(" ", p.points.Select(pt =>
         {
             var isl = pt.GetComponentInChildren<Island>();
-            return isl ? isl.islandIdent + "[" + string.Join(",", isl.resources) + "]" : "-";
+            return isl ? isl.islandIdent + "@" + Mathf.RoundToInt(isl.transform.localEulerAngles.y) + "[" + string.Join(",", isl.resources) + "]" : "-";
         }))));
     }
 
@@ -79,6 +79,12 @@ public class WorldTests : SceneTest
             var isl = farEast.points[i].GetComponentInChildren<Island>();
             Assert.Equal(isl ? isl.islandIdent : -1, PlayerPrefs.GetInt("1 0_isl" + i, -2));
         }
+
+        // Entering a corner tile shifts only the axis each tile left by: the ring stays whole.
+        player.transform.position = new Vector3(800, 2, 400);
+        w.parts.Single(p => p.dx == 1 && p.dy == 1).SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Assert.Equal(9, w.parts.Where(p => Mathf.Abs(p.dx) <= 1 && Mathf.Abs(p.dy) <= 1).Select(p => p.dx + "," + p.dy).Distinct().Count());
+        Assert.All(w.parts, p => Near(new Vector3(800 + p.dx * 400, 0, 400 + p.dy * 400), p.transform.position));
 
         // The start menu island and InitWorld's spawns.
         var menu = GameScene.Obj("MenuIsland", null).AddComponent<StartMenuIsland>();
@@ -200,6 +206,12 @@ public class WorldTests : SceneTest
         int px = Mathf.RoundToInt(32 + loc.x / 4), py = Mathf.RoundToInt(32 + loc.y / 4);
         Assert.Equal(0f, fog.mask.GetPixel(px, py).a);
         Assert.Equal(0f, fog.mask.GetPixel(10, 43).a);
+        gc.pltr.position = new Vector3(-300, 2, 100); // later updates on whole-second frames
+        loc = holder.GlobalToMap(gc.pltr.position);
+        int qx = Mathf.RoundToInt(32 + loc.x / 4), qy = Mathf.RoundToInt(32 + loc.y / 4);
+        Assert.Equal(1f, fog.mask.GetPixel(qx, qy).a);
+        FrameDriver.Step(6, 1f);
+        Assert.Equal(0f, fog.mask.GetPixel(qx, qy).a);
 
         // Icons at map positions: the player's turns with its yaw, a tree's is flipped.
         var elka = GameScene.Obj("Elka", null);
