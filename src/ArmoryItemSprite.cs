@@ -51,7 +51,7 @@ public class ArmoryItemSprite : MonoBehaviour
         
         ClothesStats cl = i as ClothesStats;
         
-        if(cl.slot == Slot.bag)
+        if(Type != ItemType.Fists && cl.slot == Slot.bag)
         {
             print ("рюкзак снять нельзя");
             return;

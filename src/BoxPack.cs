@@ -119,6 +119,7 @@ public class BoxPack : InventoryPanel
 				Destroy(item.gameObject);
 			}
 			item.count += count;
+			CanPoot = true;
 		}
 		else if(CurrentSize<MaxSize){
 			

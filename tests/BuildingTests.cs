@@ -207,8 +207,16 @@ public class BuildingTests : SceneTest
         Assert.Equal(new[] { 3 }, loot.count);
         Assert.True(box != null);
 
+        // Seven more kinds fill the box; the next kind is refused, more of a kind it holds still moves.
+        var kinds = new[] { ItemType.Fiber, ItemType.Rope, ItemType.CarrotSeed, ItemType.Arrow, ItemType.Coconut, ItemType.Meat, ItemType.Water, ItemType.Stone, ItemType.Wood };
+        foreach (var k in kinds) gc.LootTheItem(k, 3);
         OpenBox(box);
         Assert.Equal(3, BoxPack.Instance.itemsDictionary[ItemType.Wood].count);
+        foreach (var k in kinds) side.itemsDictionary[k].ItemClick();
+        FrameDriver.Step();
+        Assert.Equal(5, Backpack.itemsDictionary[ItemType.Stone].count);
+        Assert.Equal(6, pack.itemsDictionary[ItemType.Wood].count);
+        Assert.False(Backpack.HaveItem(ItemType.Wood));
         Assert.Empty(FrameDriver.Errors);
     }
 

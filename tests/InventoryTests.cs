@@ -264,6 +264,9 @@ public class InventoryTests : SceneTest
         Assert.Equal(100f, pd.healthMax);
         Assert.Equal(100f, pd.energyMax);
         Assert.Empty(gc.clothController.weared);
+        body.Onclick(); // now an empty slot
+        Assert.Equal(ItemType.Fists, body.Type);
+        Assert.Equal(1, Bag(ItemType.ClothShirt).count);
         Assert.Empty(FrameDriver.Errors);
     }
 
