@@ -76,6 +76,7 @@ public class IntroAndSkip : MonoBehaviour
             gameController.SwitchIntro(true);
             gameController.OpenTutor();
             currentPage++;
+            gameObject.SetActive(false);
         }
         else
         {

@@ -71,12 +71,13 @@ public class LootJournal : MonoBehaviour {
             o.GetComponent<LootJournalItem>().imag.sprite = image;
         }
         o.transform.SetParent(transform);
+        while (messages.Count > 0 && messages.Peek().time < Time.unscaledTime) messages.Dequeue(); // rows that expired by themselves
         o.transform.localPosition = new Vector3(0, 0 - messages.Count * o.GetComponent<RectTransform>().sizeDelta.y);
         o.transform.localScale = Vector3.one;
 
         LootMessage msg = new LootMessage();
         msg.text = str;
-        msg.time = Time.unscaledTime + 2f;
+        msg.time = Time.unscaledTime + lifetime;
         msg.screenObject = o;
         messages.Enqueue(msg);
 

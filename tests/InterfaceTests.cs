@@ -25,6 +25,12 @@ public class InterfaceTests : SceneTest
         Assert.True(journal.GetChild(2).GetComponent<LootJournalItem>().imag.transform.parent.gameObject.activeSelf);
         FrameDriver.Step(100, 0.05f);
         Assert.Equal(0, journal.childCount);
+        // Expired rows leave the layout: new rows start at the top, one below another while shown.
+        LootJournal.Instance.AddText("again");
+        FrameDriver.Step(50, 0.05f);
+        LootJournal.Instance.AddText("again2");
+        FrameDriver.Step();
+        Assert.Equal(new[] { 0f, -100f }, new[] { journal.GetChild(0).localPosition.y, journal.GetChild(1).localPosition.y });
 
         var floated = FloatedText.Instance.transform;
         FloatedText.Instance.PrintText("Hit: body - 95");
@@ -235,6 +241,7 @@ public class InterfaceTests : SceneTest
         FrameDriver.Step();
         Assert.True(play == null);
         Assert.True(blur == null);
+        Assert.False(go.activeSelf || pages[2].activeInHierarchy);
         Assert.True(gc.ScreenGameGUI.activeSelf);
         Assert.Equal(GameState.Play, gc.playerData.gameState);
         Assert.Equal(1, PlayerPrefs.GetInt("tutor_", 0));
