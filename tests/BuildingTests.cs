@@ -215,8 +215,16 @@ public class BuildingTests : SceneTest
         Assert.Equal(new[] { 3 }, loot.count);
         Assert.True(box != null);
 
+        // Seven more kinds fill the box; the next kind is refused, more of a kind it holds still moves.
+        var kinds = new[] { ItemType.Fiber, ItemType.Rope, ItemType.CarrotSeed, ItemType.Arrow, ItemType.Coconut, ItemType.Meat, ItemType.Water, ItemType.Stone, ItemType.Wood };
+        foreach (var k in kinds) gc.LootTheItem(k, 3);
         OpenBox(box);
         Assert.Equal(3, BoxPack.Instance.itemsDictionary[ItemType.Wood].count);
+        foreach (var k in kinds) side.itemsDictionary[k].ItemClick();
+        FrameDriver.Step();
+        Assert.Equal(5, Backpack.itemsDictionary[ItemType.Stone].count);
+        Assert.Equal(6, pack.itemsDictionary[ItemType.Wood].count);
+        Assert.False(Backpack.HaveItem(ItemType.Wood));
         Assert.Empty(FrameDriver.Errors);
     }
 
@@ -382,8 +390,12 @@ public class BuildingTests : SceneTest
 
         boat.Exit(); // the exit button's handlers
         raft.ChangeRaftMode(false);
+        player.transform.rotation = Quaternion.Euler(10, 90, 0);
         car.SetInCarFalse();
+        Assert.Equal(90f, player.transform.eulerAngles.y, 1); // the heading stays
+        player.transform.rotation = Quaternion.Euler(0, 300, 0);
         plane.SetInCarFalse();
+        Assert.Equal(300f, player.transform.eulerAngles.y, 1);
         Assert.True(body.useGravity);
         Assert.True(player.GetComponent<CharacterController>().enabled);
         Assert.True(player.GetComponent<FirstPersonController>().enabled);
