@@ -26,6 +26,9 @@ public static class GameScene
         Obj("GlobalFire", root.transform);
         Obj("sndDie", root.transform).AddComponent<AudioSource>();
         Obj("ButtonExitFromVehicle", root.transform);
+        var sounds = Obj("SoundManager", root.transform);
+        sounds.AddComponent<SoundManager>();
+        Obj("MagicCrystalEnchant", sounds.transform).AddComponent<AudioSource>().clip = new AudioClip { name = "MagicCrystalEnchant" };
 
         var gameController = Obj("GameController", root.transform);
         var gc = gameController.AddComponent<GameController>();
@@ -250,6 +253,12 @@ public static class GameScene
         boat.exitButton = Obj("ExitRaft", raft.transform, false);
         boat.inVehiclePosition = boat.outVehiclePosition = raft.transform;
         var raftController = raft.AddComponent<RaftController>();
+        var enter = boat.enterButton.AddComponent<Button>().onClick;
+        enter.AddListener(boat.Enter);
+        enter.AddListener(() => raftController.ChangeRaftMode(true));
+        var exit = boat.exitButton.AddComponent<Button>().onClick;
+        exit.AddListener(boat.Exit);
+        exit.AddListener(() => raftController.ChangeRaftMode(false));
         var first = Obj("RaftPart", raft.transform).AddComponent<RaftPart>();
         first.neighbor = Obj("Neighbor", first.transform, false);
         raftController.parts.Add(first);
@@ -468,6 +477,7 @@ public static class GameScene
         }
         var barrel = Prefab("Barrel");
         barrel.tag = "Loot";
+        barrel.AddComponent<BoxCollider>().isTrigger = true;
         var barrelLoot = barrel.AddComponent<LootItem>();
         barrelLoot.type = new[] { ItemType.Wood };
         barrelLoot.count = new[] { 2 };

@@ -240,20 +240,24 @@ public class BuildingTests : SceneTest
     public void J17_Pickups_leave_what_does_not_fit_and_hide_the_button_out_of_reach()
     {
         var gc = StartGame();
-        gc.LootTheItem(ItemType.Wood, 1);
+        gc.LootTheItem(ItemType.Stone, 1);
         gc.playerData.InventoryMaxSize = 1;
-        var barrel = Object.Instantiate(LootPrefab("Crate", ItemType.Meat));
-        FrameDriver.Step();
+        FrameDriver.Step(); // the world's tiles set their barrels afloat
+        var barrel = Object.FindObjectsOfType<LootItem>().First(l => l.name.StartsWith("Barrel")).gameObject;
 
         Take(barrel);
         Assert.True(barrel != null);
-        Assert.False(Backpack.HaveItem(ItemType.Meat));
-        Assert.Equal(1, barrel.GetComponent<LootItem>().count[0]);
+        Assert.False(Backpack.HaveItem(ItemType.Wood));
+        Assert.Equal(2, barrel.GetComponent<LootItem>().count[0]);
         Assert.True(gc.btnLoot.activeSelf);
         Assert.Equal("Your inventory is full", LastJournalText());
 
         Player.SendMessage("OnTriggerExit", barrel.GetComponent<Collider>());
         Assert.False(gc.btnLoot.activeSelf);
+        gc.playerData.InventoryMaxSize = 2;
+        Take(barrel);
+        Assert.Equal(2, Backpack.itemsDictionary[ItemType.Wood].count);
+        Assert.True(barrel == null);
         Assert.Empty(FrameDriver.Errors);
     }
 
@@ -343,8 +347,7 @@ public class BuildingTests : SceneTest
         var body = player.GetComponent<Rigidbody>();
         var raft = RaftController.Instance;
         var boat = raft.GetComponent<VehicleBoat>();
-        boat.Enter(); // the enter button's handlers
-        raft.ChangeRaftMode(true);
+        boat.enterButton.GetComponent<Button>().onClick.Invoke();
         Assert.False(body.useGravity);
         Assert.False(player.GetComponent<CharacterController>().enabled);
         Assert.False(player.GetComponent<FirstPersonController>().enabled);
@@ -369,8 +372,7 @@ public class BuildingTests : SceneTest
         Assert.NotEqual(0f, plane.transform.eulerAngles.x);
         Assert.Equal(Vector3.zero, car.GetComponent<Rigidbody>().velocity); // out: no push
 
-        boat.Exit(); // the exit button's handlers
-        raft.ChangeRaftMode(false);
+        boat.exitButton.GetComponent<Button>().onClick.Invoke();
         car.SetInCarFalse();
         plane.SetInCarFalse();
         Assert.True(body.useGravity);

@@ -211,7 +211,6 @@ public class InventoryTests : SceneTest
     public void J11_Enchanting_the_equipped_weapon_uses_a_crystal()
     {
         var gc = StartGame();
-        GameScene.Obj("SoundManager", null).AddComponent<SoundManager>();
         gc.LootTheItem(ItemType.Club, 1);
         gc.LootTheItem(ItemType.MagicCrystal, 2);
         var modal = ModalWindow.Instance;
@@ -225,6 +224,7 @@ public class InventoryTests : SceneTest
         Assert.True(modal.window.activeSelf);
         modal.TakeResult(true);
         Assert.False(modal.window.activeSelf);
+        Assert.True(GameObject.Find("MagicCrystalEnchant").GetComponent<AudioSource>().isPlaying);
         Assert.True(club.isEnchanted);
         Assert.Equal(club.DurabilityMax, club.Durability);
         Assert.Equal(1, Bag(ItemType.MagicCrystal).count);
