@@ -332,6 +332,10 @@ public static class GameScene
 
         var inventory = Obj("Inventory", canvas.transform);
         gc.inventorypanel = inventory;
+        var open = Obj("ButtonInventory", gc.plaingpanel.transform).AddComponent<Button>().onClick;
+        open.AddListener(() => gc.SetPause(true));
+        open.AddListener(() => gc.plaingpanel.SetActive(false));
+        open.AddListener(() => inventory.SetActive(true));
         var backpack = UI<InventoryBackpack>("Backpack", inventory.transform);
         backpack.itemPrefab = ItemPrefab("Item");
         backpack.emptyItemPrefab = Prefab("EmptyItem");

@@ -38,6 +38,7 @@ public class RecipesWindow : MonoBehaviour
     void Start()
     {
         isStarted = true;
+        OnEnable();
     }
 
     public void DeleteChildrens(Transform tr)

@@ -49,6 +49,7 @@ public class WeaponController : MonoBehaviour {
 			fireFlare = GameObject.Find("GlobalFire");
 			fireFlare.SetActive(false);
 			weapons[4].isFlare = true;
+			ChangeWeaponTo(defaultWeaponId);
 		}
 	}
 

@@ -35,8 +35,7 @@ public class CombatTests : SceneTest
     public void J2_Gathering_chops_a_tree_into_loot_scores_and_xp()
     {
         var gc = StartGame();
-        gc.Equip(ItemType.Club);
-        Set(gc.weaponController.GetCurrentWeapon(), "_ResourcesCoafW", 1f);
+        var wc = gc.weaponController;
         var tree = GameScene.Tree("Palm", null, ItemType.Wood, 3);
         var water = GameScene.Tree("Flotsam", null, ItemType.Fiber, 2);
         water.isWater = true;
@@ -44,12 +43,19 @@ public class CombatTests : SceneTest
         gc.playerXP = 99;
         FrameDriver.Step();
 
+        wc.SetFire(true); // a blow with the fists the game starts with
+        FrameDriver.Step();
+        wc.SetFire(false);
+        Assert.True(wc.meleeTrigger.enabled);
         Hit(tree);
-        Assert.Equal(2f, tree.treeHealth);
+        Assert.Equal(4f, tree.treeHealth);
         Assert.True(gc.healthBarForResources.bar.activeSelf);
-        Assert.Equal(0.4f, gc.healthBarForResources.ind.fillAmount, 3);
+        Assert.Equal(0.8f, gc.healthBarForResources.ind.fillAmount, 3);
         Assert.Equal(0, Count(ItemType.Wood));
 
+        gc.Equip(ItemType.Club);
+        Hit(tree);
+        Assert.Equal(1f, tree.treeHealth);
         Hit(tree);
         FrameDriver.Step();
         Assert.True(tree == null);

@@ -24,6 +24,13 @@ public class InventoryTests : SceneTest
         return LootJournal.Instance.GetComponentsInChildren<LootJournalItem>().Any(j => j.text.text == text);
     }
 
+    // Presses the inventory button of the playing panel; the recipe window starts on its first showing.
+    static void OpenInventory()
+    {
+        GameObject.Find("ButtonInventory").GetComponent<Button>().onClick.Invoke();
+        FrameDriver.Step();
+    }
+
     static string CountText()
     {
         return Object.FindObjectOfType<InventoryCount>().GetComponent<Text>().text;
@@ -108,10 +115,13 @@ public class InventoryTests : SceneTest
         var gc = StartGame();
         var pd = gc.playerData;
         var player = gc.pltr.GetComponent<Collider>();
-        gc.inventorypanel.SetActive(false);
+        Assert.True(gc.plaingpanel.activeSelf);
+        Assert.False(gc.inventorypanel.activeSelf);
+        Assert.False(gc.weaponController.BoxPanel.activeSelf);
         var area = GameScene.Obj("CookArea", null).AddComponent<CraftArea>();
         area.recList = RecipeList.Cook;
         area.SendMessage("OnTriggerEnter", player);
+        FrameDriver.Step();
         Assert.Equal(RecipeList.Cook, pd.recList);
         Assert.True(gc.inventorypanel.activeSelf);
         Assert.False(gc.plaingpanel.activeSelf);
@@ -148,6 +158,7 @@ public class InventoryTests : SceneTest
     {
         var gc = StartGame();
         var pd = gc.playerData;
+        OpenInventory();
         var details = RecipeDetails.Instance;
         var rope = ItemsSetup.Instance.recipes.First(r => r.result == ItemType.Rope);
         rope.needItems = new[] { ItemType.Club };
@@ -244,6 +255,7 @@ public class InventoryTests : SceneTest
     {
         var gc = StartGame();
         var pd = gc.playerData;
+        OpenInventory();
         gc.LootTheItem(ItemType.ClothShirt, 1);
         Bag(ItemType.ClothShirt).ItemClick();
         Assert.Equal(120f, pd.healthMax);
@@ -272,6 +284,7 @@ public class InventoryTests : SceneTest
     {
         var gc = StartGame();
         var pd = gc.playerData;
+        OpenInventory();
         gc.LootTheItem(ItemType.SmallBag, 1);
         Bag(ItemType.SmallBag).ItemClick();
         Assert.Equal(24, pd.InventoryMaxSize);
