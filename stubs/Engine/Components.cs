@@ -1,8 +1,8 @@
 // Stand-in for Unity's built-in components and assets that only hold state: audio, animation,
 // particles, rigidbody, colliders, lights, cameras, render settings, textures, sprites, materials,
-// meshes and renderers, plus Physics, RaycastHit, Collision, Input and LayerMask.
-// A plain stand-in: nothing is rendered, heard or simulated; each member keeps what is set on it so
-// the game's code runs and a job's result can be read back.
+// meshes and renderers, plus Physics (rays against the colliders' boxes), RaycastHit, Collision,
+// Input and LayerMask. A plain stand-in: nothing is rendered, heard or simulated; each member keeps
+// what is set on it so the game's code runs and a job's result can be read back.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -205,17 +205,61 @@ namespace UnityEngine
         public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
     }
 
-    // There is no physics world: every ray misses.
+    // There is no physics world: a ray tests the enabled box and capsule colliders of active objects,
+    // each as its box in world space (center and size, or radius and height, through its transform),
+    // triggers included. As in the engine, a collider that holds the ray's start is not hit.
     public static class Physics
     {
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5)
-        { return false; }
+        { RaycastHit hitInfo; return Raycast(origin, direction, out hitInfo, maxDistance, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5)
-        { hitInfo = default(RaycastHit); return false; }
+        {
+            var hits = RaycastAll(origin, direction, maxDistance, layerMask);
+            hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+            return hits.Length > 0;
+        }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5)
-        { hitInfo = default(RaycastHit); return false; }
+        { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
+
+        // Nearest first.
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5)
-        { return new RaycastHit[0]; }
+        {
+            var hits = new List<RaycastHit>();
+            direction = direction.normalized;
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+            {
+                var box = c as BoxCollider;
+                var capsule = c as CapsuleCollider;
+                if (!c.enabled || (box == null && capsule == null) || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                Vector3 center = box != null ? box.center : capsule.center, size = box != null ? box.size : Vector3.one * (capsule.radius * 2f);
+                if (capsule != null)
+                {
+                    float length = Mathf.Max(capsule.height, size.x);
+                    if (capsule.direction == 0) size.x = length; else if (capsule.direction == 2) size.z = length; else size.y = length;
+                }
+                // In the collider's own space the box is aligned with the axes, and the ray's parameter
+                // is still the distance in the world.
+                Vector3 o = c.transform.InverseTransformPoint(origin) - center;
+                Vector3 d = c.transform.InverseTransformPoint(origin + direction) - center - o;
+                Vector3 e = size * 0.5f;
+                if (Mathf.Abs(o.x) <= e.x && Mathf.Abs(o.y) <= e.y && Mathf.Abs(o.z) <= e.z) continue;
+                float near = 0f, far = maxDistance;
+                if (Slab(o.x, d.x, e.x, ref near, ref far) && Slab(o.y, d.y, e.y, ref near, ref far) && Slab(o.z, d.z, e.z, ref near, ref far))
+                    hits.Add(new RaycastHit { collider = c, point = origin + direction * near, distance = near });
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+
+        // Narrows [near, far] to where the ray is between the two faces of one axis.
+        static bool Slab(float o, float d, float e, ref float near, ref float far)
+        {
+            if (d == 0f) return Mathf.Abs(o) <= e;
+            float t1 = (-e - o) / d, t2 = (e - o) / d;
+            near = Mathf.Max(near, Mathf.Min(t1, t2));
+            far = Mathf.Min(far, Mathf.Max(t1, t2));
+            return near <= far;
+        }
     }
 
     // ---- Input and layers
@@ -340,8 +384,8 @@ namespace UnityEngine
         {
             get
             {
-                if (sharedMesh == null) return null;
-                if (!ReferenceEquals(sharedMesh, m_Instance))
+                if (sharedMesh == null) sharedMesh = m_Instance = new Mesh(); // as in the engine, a filter with no mesh gets a new one
+                else if (!ReferenceEquals(sharedMesh, m_Instance))
                 {
                     m_Instance = new Mesh { name = sharedMesh.name + " Instance" };
                     sharedMesh = m_Instance;

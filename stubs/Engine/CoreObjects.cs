@@ -151,7 +151,12 @@ namespace UnityEngine
         public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        // As in the engine, the object itself is searched even when inactive; only its children are skipped.
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            var own = GetComponent<T>();
+            return own != null ? own : GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
