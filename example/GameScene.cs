@@ -132,6 +132,8 @@ public static class GameScene
         box.tag = "Loot";
         box.AddComponent<BoxCollider>().isTrigger = true;
         box.AddComponent<LootItem>();
+        var raftPiece = Build(ItemType.BRaft, "Raft", buildMode.OnlyFloorCraft, Prefab("RaftPiece"));
+        RaftPiece(raftPiece.prefab, raftPiece.prefab.GetComponent<MeshFilter>().sharedMesh);
         setup.others = new[] {
             Item(new ItemStats(), ItemType.Wood, "Wood", ItemClass.Others, ItemUsingType.None),
             Item(new ItemStats(), ItemType.Stone, "Stone", ItemClass.Others, ItemUsingType.None),
@@ -143,7 +145,7 @@ public static class GameScene
             Item(new ItemStats(), ItemType.MagicCrystal, "Magic Crystal", ItemClass.Others, ItemUsingType.Enchant),
             Build(ItemType.Campfire, "Campfire", buildMode.Normal, Prefab("Campfire")),
             Build(ItemType.BFloor, "Floor", buildMode.Normal, Prefab("Floor")),
-            Build(ItemType.BBox, "Box", buildMode.Normal, box),
+            Build(ItemType.BBox, "Box", buildMode.Normal, box), raftPiece,
         };
         setup.recipes = new[] {
             Recipe(ItemType.Club, RecipeList.Main, ItemType.Wood, 2, ItemType.Stone, 1),
@@ -259,9 +261,29 @@ public static class GameScene
         var exit = boat.exitButton.AddComponent<Button>().onClick;
         exit.AddListener(boat.Exit);
         exit.AddListener(() => raftController.ChangeRaftMode(false));
-        var first = Obj("RaftPart", raft.transform).AddComponent<RaftPart>();
-        first.neighbor = Obj("Neighbor", first.transform, false);
+        var first = RaftPiece(Obj("RaftPart", raft.transform), prefabs.Find("RaftPiece").GetComponent<MeshFilter>().sharedMesh);
         raftController.parts.Add(first);
+    }
+
+    // A raft piece: a floor that the builder's ray finds and, on each side, a connection point that
+    // shows and takes the raft piece item (its mesh) while that item is being built.
+    static RaftPart RaftPiece(GameObject go, Mesh mesh)
+    {
+        go.AddComponent<BoxCollider>().size = new Vector3(5.42f, 0.5f, 5.42f);
+        var part = go.AddComponent<RaftPart>();
+        part.neighbor = Obj("Neighbor", go.transform, false);
+        for (int i = 0; i < 4; i++)
+        {
+            var point = Obj("Point" + i, go.transform).AddComponent<RaftReference>();
+            point.dx = i < 2 ? 1 - 2 * i : 0;
+            point.dy = i < 2 ? 0 : 5 - 2 * i;
+            point.transform.localPosition = new Vector3(point.dx * 5.42f, 0, point.dy * 5.42f);
+            var box = point.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true; box.size = new Vector3(5.42f, 0.5f, 5.42f); box.enabled = false;
+            point.gameObject.AddComponent<MeshRenderer>().enabled = false;
+            point.gameObject.AddComponent<CreatorMeshPlace>().meshes = new[] { mesh };
+        }
+        return part;
     }
 
     static GameObject ItemPrefab(string name)

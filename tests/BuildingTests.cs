@@ -11,13 +11,15 @@ public class BuildingTests : SceneTest
     static GameObject Player { get { return GameController.Instance.pltr.gameObject; } }
     static InventoryBackpack Backpack { get { return InventoryBackpack.Instance; } }
 
-    // Uses the item from the backpack as its button does, then presses the build button.
-    static GameObject Place(ItemType type)
+    // Uses the item from the backpack as its button does, meets the spot to build on if any, then
+    // presses the build button.
+    static GameObject Place(ItemType type, Collider spot = null)
     {
         Backpack.itemsDictionary[type].ItemClick();
         var creator = Object.FindObjectOfType<Creator>();
         var obj = creator.obj;
         FrameDriver.Step();
+        if (spot != null) creator.SendMessage("OnTriggerEnter", spot);
         creator.CreateObj();
         FrameDriver.Step();
         return obj;
@@ -80,42 +82,42 @@ public class BuildingTests : SceneTest
         Assert.Empty(FrameDriver.Errors);
     }
 
-    static RaftReference Point(Transform part, int dx, int dy)
+    static RaftReference Point(RaftPart part, int dx)
     {
-        var r = GameScene.Obj("Point", part).AddComponent<RaftReference>();
-        r.dx = dx; r.dy = dy;
-        return r;
+        return part.GetComponentsInChildren<RaftReference>(true).First(r => r.dx == dx && r.dy == 0);
     }
 
     [Fact]
-    public void J7_Raft_part_takes_parent_cell_plus_offset_and_hides_taken_points()
+    public void J7_Raft_piece_built_on_a_point_takes_its_cell_and_hides_taken_points()
     {
-        StartGame();
+        var gc = StartGame();
         var raft = RaftController.Instance;
         var first = raft.parts[0];
-        var east = Point(first.transform, 1, 0);
-        var north = Point(first.transform, 0, 1);
-        var part = GameScene.Obj("RaftPart2", null).AddComponent<RaftPart>();
-        part.neighbor = GameScene.Obj("Neighbor", part.transform, false);
-        var back = Point(part.transform, -1, 0);
-        var edge = Point(part.transform, 2, 0);
-        var free = Point(part.transform, 0, -1);
-
-        raft.BuildRaftPart(part.gameObject, first, east);
+        var east = Point(first, 1);
+        gc.LootTheItem(ItemType.BRaft, 2);
+        gc.pltr.position = new Vector3(1f, 2f, -2f);
+        FrameDriver.Step(); // the builder's ray finds the raft below its target
+        var part = Place(ItemType.BRaft, east.GetComponent<Collider>()).GetComponent<RaftPart>();
         FrameDriver.Step(5, 0.05f);
 
         Assert.Equal(1, part.x);
         Assert.Equal(0, part.y);
         Assert.Same(raft.transform, part.transform.parent);
+        Assert.Equal(new Vector3(5.42f, 0f, 0f), part.transform.localPosition);
         Assert.Contains(part, raft.parts);
         Assert.True(part.neighbor.activeSelf);
         Assert.False(east.gameObject.activeSelf);
-        Assert.False(back.gameObject.activeSelf);
-        Assert.False(edge.gameObject.activeSelf);
-        Assert.True(north.gameObject.activeSelf);
-        Assert.True(free.gameObject.activeSelf);
+        Assert.False(Point(part, -1).gameObject.activeSelf);
+        Assert.True(Point(first, -1).gameObject.activeSelf);
+        Assert.True(gc.buildsaver.builds.Single().r);
+        Assert.Equal(1, Backpack.itemsDictionary[ItemType.BRaft].count);
         var enter = raft.GetComponent<VehicleBoat>().enterButton.GetComponent<BoxCollider>();
         Assert.Equal(new Vector3(5.42f, 5.5f, 0f), enter.center);
+
+        // At the edge of the grid (-2..2) a point leads nowhere and is hidden.
+        var edge = Place(ItemType.BRaft, Point(part, 1).GetComponent<Collider>()).GetComponent<RaftPart>();
+        Assert.Equal(2, edge.x);
+        Assert.False(Point(edge, 1).gameObject.activeSelf);
         Assert.Empty(FrameDriver.Errors);
     }
 
