@@ -230,7 +230,7 @@ public class InventoryTests : SceneTest
         gc.Equip(ItemType.Club);
         var club = gc.weaponController.weapons[gc.weaponController.GetNumber(ItemType.Club)];
         club.Durability = 3f;
-        gc.inventorypanel.SetActive(true);
+        OpenInventory();
         Bag(ItemType.MagicCrystal).ItemClick();
         Assert.True(modal.window.activeSelf);
         modal.TakeResult(true);
