@@ -37,6 +37,13 @@ public class InventoryTests : SceneTest
         return LootJournal.Instance.GetComponentsInChildren<LootJournalItem>().Any(j => j.text.text == text);
     }
 
+    // Presses the inventory button of the playing panel; the recipe window starts on its first showing.
+    static void OpenInventory()
+    {
+        GameObject.Find("ButtonInventory").GetComponent<Button>().onClick.Invoke();
+        FrameDriver.Step();
+    }
+
     static string CountText()
     {
         return Object.FindObjectOfType<InventoryCount>().GetComponent<Text>().text;
@@ -61,6 +68,7 @@ public class InventoryTests : SceneTest
         // wood is refused and a drag dropped nowhere changes nothing. Eating from the hot panel
         // lowers both counts.
         var hot = InventoryHotPanel.Instance;
+        OpenInventory();
         Drag(Bag(ItemType.Coconut), null);
         Drag(Bag(ItemType.Coconut), hot);
         Drag(Bag(ItemType.Wood), hot);
@@ -87,7 +95,7 @@ public class InventoryTests : SceneTest
         Assert.True(InventoryEquipped.Instance.HaveItem(ItemType.Club));
         // Dragging a weapon onto the equipped panel equips it in place of the other.
         gc.LootTheItem(ItemType.FishingPole, 1);
-        gc.inventorypanel.SetActive(true);
+        OpenInventory();
         Drag(Bag(ItemType.FishingPole), InventoryEquipped.Instance);
         Assert.Equal(ItemType.FishingPole, gc.weaponController.currentWeaponType);
         Assert.Equal(new[] { ItemType.FishingPole }, InventoryEquipped.Instance.itemsDictionary.Keys);
@@ -132,10 +140,13 @@ public class InventoryTests : SceneTest
         var gc = StartGame();
         var pd = gc.playerData;
         var player = gc.pltr.GetComponent<Collider>();
-        gc.inventorypanel.SetActive(false);
+        Assert.True(gc.plaingpanel.activeSelf);
+        Assert.False(gc.inventorypanel.activeSelf);
+        Assert.False(gc.weaponController.BoxPanel.activeSelf);
         var area = GameScene.Obj("CookArea", null).AddComponent<CraftArea>();
         area.recList = RecipeList.Cook;
         area.SendMessage("OnTriggerEnter", player);
+        FrameDriver.Step();
         Assert.Equal(RecipeList.Cook, pd.recList);
         Assert.True(gc.inventorypanel.activeSelf);
         Assert.False(gc.plaingpanel.activeSelf);
@@ -172,6 +183,7 @@ public class InventoryTests : SceneTest
     {
         var gc = StartGame();
         var pd = gc.playerData;
+        OpenInventory();
         var details = RecipeDetails.Instance;
         var rope = ItemsSetup.Instance.recipes.First(r => r.result == ItemType.Rope);
         rope.needItems = new[] { ItemType.Club };
@@ -240,7 +252,6 @@ public class InventoryTests : SceneTest
     public void J11_Enchanting_the_equipped_weapon_uses_a_crystal()
     {
         var gc = StartGame();
-        GameScene.Obj("SoundManager", null).AddComponent<SoundManager>();
         gc.LootTheItem(ItemType.Club, 1);
         gc.LootTheItem(ItemType.MagicCrystal, 2);
         var modal = ModalWindow.Instance;
@@ -249,11 +260,12 @@ public class InventoryTests : SceneTest
         gc.Equip(ItemType.Club);
         var club = gc.weaponController.weapons[gc.weaponController.GetNumber(ItemType.Club)];
         club.Durability = 3f;
-        gc.inventorypanel.SetActive(true);
+        OpenInventory();
         Bag(ItemType.MagicCrystal).ItemClick();
         Assert.True(modal.window.activeSelf);
         modal.TakeResult(true);
         Assert.False(modal.window.activeSelf);
+        Assert.True(GameObject.Find("MagicCrystalEnchant").GetComponent<AudioSource>().isPlaying);
         Assert.True(club.isEnchanted);
         Assert.Equal(club.DurabilityMax, club.Durability);
         Assert.Equal(1, Bag(ItemType.MagicCrystal).count);
@@ -279,6 +291,7 @@ public class InventoryTests : SceneTest
     {
         var gc = StartGame();
         var pd = gc.playerData;
+        OpenInventory();
         gc.LootTheItem(ItemType.ClothShirt, 1);
         Bag(ItemType.ClothShirt).ItemClick();
         Assert.Equal(120f, pd.healthMax);
@@ -310,6 +323,7 @@ public class InventoryTests : SceneTest
     {
         var gc = StartGame();
         var pd = gc.playerData;
+        OpenInventory();
         gc.LootTheItem(ItemType.SmallBag, 1);
         Bag(ItemType.SmallBag).ItemClick();
         Assert.Equal(24, pd.InventoryMaxSize);
