@@ -314,6 +314,9 @@ public static class GameScene
         gc.faderBlack2 = UI<Image>("FaderBlack2", game.transform);
         gc.btnCreator = Obj("ButtonCreate", game.transform);
         gc.btnCreatorCancel = Obj("ButtonCreateCancel", game.transform);
+        var creator = root.Find("Creator").GetComponent<Creator>();
+        gc.btnCreator.AddComponent<Button>().onClick.AddListener(creator.CreateObj);
+        gc.btnCreatorCancel.AddComponent<Button>().onClick.AddListener(creator.CancelCreate);
         gc.Slider = Obj("Slider", game.transform);
         gc.Slider.AddComponent<Slider>();
         gc.ScreenLose = Obj("ScreenLose", canvas.transform, false);
@@ -468,6 +471,10 @@ public static class GameScene
 
         var water = Obj("Water", root);
         water.layer = LayerMask.NameToLayer("Water");
+        // The sea: its top is the sea level, and it lies under the whole 3x3 ring of tiles (400
+        // apart) around the player, where WorldController moves it.
+        var sea = water.AddComponent<BoxCollider>();
+        sea.isTrigger = true; sea.size = new Vector3(2400, 10, 2400); sea.center = new Vector3(0, -5, 0);
         var part = Prefab("WorldPart");
         part.AddComponent<BoxCollider>().isTrigger = true;
         var wp = part.AddComponent<WorldPart>();
@@ -493,6 +500,8 @@ public static class GameScene
         {
             var island = Prefab("Island" + k);
             var isl = island.AddComponent<Island>();
+            var ground = island.AddComponent<BoxCollider>(); // the ground the trees stand on
+            ground.size = new Vector3(40, 1, 40); ground.center = new Vector3(0, 0.5f, 0);
             isl.points = new Transform[3];
             for (int i = 0; i < 3; i++)
             {

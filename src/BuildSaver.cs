@@ -3,7 +3,8 @@
  * place (position and euler angles: in the raft's space for a raft child, in the world otherwise),
  * the raft flag and, for a box, its contents. The record is written again whenever a build is
  * added, one is cleared, or a box is closed. LoadBuilds stands every saved build again from the
- * item's prefab: at its saved place, under the raft for a raft child, a box with its contents.
+ * item's prefab: at its saved place, under the raft for a raft child (a raft piece back on the
+ * raft's grid), a box with its contents.
  *
  * Keys: "builds" holds the count; for build i, "build{i}_type" (item name), "build{i}_x", "_y",
  * "_z" (position), "build{i}_a", "_b", "_c" (euler angles), "build{i}_raft" (1 or 0) and
@@ -99,6 +100,24 @@ public class BuildSaver : MonoBehaviour
         }
     }
 
+    // A raft piece rejoins the grid as when it was built: through the loaded piece and point that
+    // lead to its cell, found from its place (5.42 apart).
+    void JoinRaft(GameObject go, Vector3 position)
+    {
+        int x = Mathf.RoundToInt(position.x / 5.42f), y = Mathf.RoundToInt(position.z / 5.42f);
+        foreach (RaftPart part in RaftController.Instance.parts)
+        {
+            foreach (RaftReference point in part.GetComponentsInChildren<RaftReference>())
+            {
+                if (part.x + point.dx == x && part.y + point.dy == y)
+                {
+                    RaftController.Instance.BuildRaftPart(go, part, point);
+                    return;
+                }
+            }
+        }
+    }
+
     public void LoadBuilds()
     {
         int n = PlayerPrefs.GetInt("builds", 0);
@@ -129,6 +148,7 @@ public class BuildSaver : MonoBehaviour
                 go.transform.SetParent(RaftController.Instance.transform);
                 go.transform.localPosition = position;
                 go.transform.localRotation = rotation;
+                if (go.GetComponent<RaftPart>()) JoinRaft(go, position);
             }
             else
             {

@@ -12,7 +12,7 @@ public class BuildingTests : SceneTest
     static InventoryBackpack Backpack { get { return InventoryBackpack.Instance; } }
 
     // Uses the item from the backpack as its button does, meets the spot to build on if any, then
-    // presses the build button.
+    // presses the build button if it is shown.
     static GameObject Place(ItemType type, Collider spot = null)
     {
         Backpack.itemsDictionary[type].ItemClick();
@@ -20,7 +20,8 @@ public class BuildingTests : SceneTest
         var obj = creator.obj;
         FrameDriver.Step();
         if (spot != null) creator.SendMessage("OnTriggerEnter", spot);
-        creator.CreateObj();
+        var button = GameController.Instance.btnCreator;
+        if (button.transform.localScale != Vector3.zero) button.GetComponent<Button>().onClick.Invoke();
         FrameDriver.Step();
         return obj;
     }
@@ -56,37 +57,46 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J7_Building_places_the_prefab_on_the_grid_consumes_records_and_cancels()
+    public void J7_Building_stands_on_the_raft_and_islands_but_not_on_the_sea_and_cancels()
     {
         var gc = StartGame();
-        gc.LootTheItem(ItemType.BFloor, 2);
-        gc.pltr.position = new Vector3(1.3f, 2f, 0.2f); // build target at (1.3, 2, 3.2)
+        gc.LootTheItem(ItemType.BFloor, 3);
         var spot = GameScene.Obj("FloorSpot", null);
         spot.transform.position = new Vector3(10f, 0f, 10f);
         spot.AddComponent<BoxCollider>();
         var spotMesh = spot.AddComponent<MeshRenderer>();
         spot.AddComponent<CreatorMeshPlace>().meshes = new[] { new Mesh { name = "Floor" } };
-        var floor = Place(ItemType.BFloor);
-
-        Assert.StartsWith("Floor", floor.name);
-        Assert.Equal(new Vector3(1f, 2f, 3f), floor.transform.position);
-        Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
-        Assert.Same(floor, gc.buildsaver.builds.Single().G_O);
-        Assert.Equal(Vector3.zero, gc.btnCreator.transform.localScale);
-        Assert.False(spotMesh.enabled);
-
-        Backpack.itemsDictionary[ItemType.BFloor].ItemClick();
         var creator = Object.FindObjectOfType<Creator>();
-        var ghost = creator.obj;
-        Assert.Equal(Vector3.one, gc.btnCreatorCancel.transform.localScale);
+
+        // Aimed at open sea the ghost turns red and there is no build button to press.
+        gc.pltr.position = new Vector3(1.3f, 2f, 0.2f); // build target at (1.3, 2, 3.2)
+        var ghost = Place(ItemType.BFloor);
+        Assert.Same(creator.Of, creator.GetComponent<MeshRenderer>().material);
+        Assert.Equal(Vector3.zero, gc.btnCreator.transform.localScale);
+        Assert.Equal(3, Backpack.itemsDictionary[ItemType.BFloor].count);
+        Assert.Empty(gc.buildsaver.builds);
         Assert.True(spotMesh.enabled); // a floor in hand shows the spots it fits
-        creator.CancelCreate();
+        gc.btnCreatorCancel.GetComponent<Button>().onClick.Invoke();
         FrameDriver.Step();
         Assert.True(ghost == null);
         Assert.False(spotMesh.enabled);
-        Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
-        Assert.Single(gc.buildsaver.builds);
         Assert.Equal(Vector3.zero, gc.btnCreatorCancel.transform.localScale);
+
+        gc.pltr.position = new Vector3(1.3f, 2f, -2.8f); // over the raft's floor
+        var floor = Place(ItemType.BFloor);
+        Assert.StartsWith("Floor", floor.name);
+        Assert.Equal(new Vector3(1f, 0.25f, 0f), floor.transform.position);
+        Assert.Same(RaftController.Instance.transform, floor.transform.parent);
+        Assert.True(gc.buildsaver.builds.Single().r);
+        Assert.Equal(Vector3.zero, gc.btnCreator.transform.localScale);
+
+        var island = Object.FindObjectOfType<Island>().transform;
+        gc.pltr.position = island.position + new Vector3(15f, 3f, -3f); // beside its trees
+        var onIsland = Place(ItemType.BFloor);
+        Assert.Equal(1f, onIsland.transform.position.y, 3);
+        Assert.Null(onIsland.transform.parent);
+        Assert.False(gc.buildsaver.builds[1].r);
+        Assert.Equal(1, Backpack.itemsDictionary[ItemType.BFloor].count);
         Assert.Empty(FrameDriver.Errors);
     }
 
@@ -103,8 +113,7 @@ public class BuildingTests : SceneTest
         var first = raft.parts[0];
         var east = Point(first, 1);
         gc.LootTheItem(ItemType.BRaft, 2);
-        gc.pltr.position = new Vector3(1f, 2f, -2f);
-        FrameDriver.Step(); // the builder's ray finds the raft below its target
+        Assert.Same(WorldController.Instance.water, Object.FindObjectOfType<Creator>().otherGameObject); // looking out to sea
         var part = Place(ItemType.BRaft, east.GetComponent<Collider>()).GetComponent<RaftPart>();
         FrameDriver.Step(5, 0.05f);
 
@@ -133,17 +142,19 @@ public class BuildingTests : SceneTest
     public void J8_Saved_builds_are_cleared_when_destroyed_and_stand_again_after_restart()
     {
         var gc = StartGame();
+        gc.LootTheItem(ItemType.BRaft, 1);
         gc.LootTheItem(ItemType.BFloor, 1);
         gc.LootTheItem(ItemType.Campfire, 1);
         gc.LootTheItem(ItemType.BBox, 1);
         gc.LootTheItem(ItemType.Wood, 3);
-        gc.pltr.position = new Vector3(4f, 2f, 0f);
+        Place(ItemType.BRaft, Point(RaftController.Instance.parts[0], 1).GetComponent<Collider>()); // cell (1,0)
+        gc.pltr.position = new Vector3(4f, 2f, -3f); // over that piece
         Place(ItemType.BFloor);
-        gc.pltr.position = new Vector3(6f, 2f, 0f);
+        gc.pltr.position = new Vector3(6f, 2f, -3f);
         var box = Place(ItemType.BBox);
-        gc.pltr.position = new Vector3(8f, 2f, 0f);
+        gc.pltr.position = new Vector3(8f, 2f, -3f);
         var fire = Place(ItemType.Campfire);
-        Assert.Equal(3, gc.buildsaver.builds.Length);
+        Assert.Equal(4, gc.buildsaver.builds.Length);
 
         // A build that can be chopped down is cleared from the record when it goes.
         var tree = fire.AddComponent<TreeController>();
@@ -152,7 +163,7 @@ public class BuildingTests : SceneTest
         tree.ChangeHealth(-10);
         FrameDriver.Step();
         Assert.True(fire == null);
-        Assert.Equal(2, gc.buildsaver.builds.Length);
+        Assert.Equal(3, gc.buildsaver.builds.Length);
 
         OpenBox(box);
         InventoryBackpackBox.Instance.itemsDictionary[ItemType.Wood].ItemClick();
@@ -162,12 +173,25 @@ public class BuildingTests : SceneTest
         FrameDriver.Reset();
         gc = StartGame();
         var builds = gc.buildsaver.builds;
-        Assert.Equal(new[] { ItemType.BFloor, ItemType.BBox }, builds.Select(b => b.it));
-        Assert.StartsWith("Floor", builds[0].G_O.name);
-        Assert.Equal(new Vector3(4f, 2f, 3f), builds[0].G_O.transform.position);
-        Assert.Equal(new Vector3(6f, 2f, 3f), builds[1].G_O.transform.position);
+        Assert.Equal(new[] { ItemType.BRaft, ItemType.BFloor, ItemType.BBox }, builds.Select(b => b.it));
+        Assert.StartsWith("Floor", builds[1].G_O.name);
+        Assert.Equal(new Vector3(4f, 0.25f, 0f), builds[1].G_O.transform.position);
+        Assert.Equal(new Vector3(6f, 0.25f, 0f), builds[2].G_O.transform.position);
+
+        // The raft piece is back on the raft's grid, as it was before the restart.
+        var raft = RaftController.Instance;
+        var piece = builds[0].G_O.GetComponent<RaftPart>();
+        Assert.Equal(new[] { 1, 0 }, new[] { piece.x, piece.y });
+        Assert.Contains(piece, raft.parts);
+        Assert.False(Point(raft.parts[0], 1).gameObject.activeSelf);
+        Assert.False(Point(piece, -1).gameObject.activeSelf);
+        FrameDriver.Step(5, 0.05f);
+        Assert.Equal(new Vector3(5.42f, 5.5f, 0f), raft.GetComponent<VehicleBoat>().enterButton.GetComponent<BoxCollider>().center);
+        gc.LootTheItem(ItemType.BRaft, 1);
+        var next = Place(ItemType.BRaft, Point(piece, 1).GetComponent<Collider>()).GetComponent<RaftPart>();
+        Assert.Equal(2, next.x);
         Assert.Null(GameObject.Find("Campfire(Clone)"));
-        var loot = builds[1].G_O.GetComponent<LootItem>();
+        var loot = builds[2].G_O.GetComponent<LootItem>();
         Assert.True(loot.isBox);
         Assert.Equal(new[] { ItemType.Wood }, loot.type);
         Assert.Equal(new[] { 3 }, loot.count);
@@ -181,6 +205,7 @@ public class BuildingTests : SceneTest
         gc.LootTheItem(ItemType.BBox, 1);
         gc.LootTheItem(ItemType.Wood, 3);
         gc.LootTheItem(ItemType.Stone, 2);
+        gc.pltr.position = new Vector3(0f, 2f, -3f); // over the raft
         var box = Place(ItemType.BBox);
         var loot = OpenBox(box);
 

@@ -159,16 +159,15 @@ public class CombatTests : SceneTest
         var rod = wc.GetCurrentWeapon();
         rod.fishTime = 2f;
         rod.fishingChance = -1f;
-        var water = GameScene.Obj("Sea", null);
-        water.layer = LayerMask.NameToLayer("Water");
-        var sea = water.AddComponent<BoxCollider>();
+        var sea = WorldController.Instance.water.GetComponent<Collider>();
 
-        wc.SetFire(true);
+        wc.SetFire(true); // cast from the raft, out over the sea
         FrameDriver.Step();
         wc.SetFire(false);
         Assert.True(rod.fishing.tipCollider.enabled);
         FrameDriver.Step(30, 0.05f);
         Assert.True(rod.bowIsPulled);
+        Assert.True(rod.fishTimer > 0f); // the line found the sea below
         rod.fishing.SendMessage("OnTriggerEnter", sea);
         Assert.False(rod.fishing.tipCollider.enabled);
         FrameDriver.Step(20, 0.05f);
