@@ -60,7 +60,7 @@ public class Arrow : MonoBehaviour {
         // Detach from the parent in any case
         transform.parent = null;
             
-        transform.position = transform.position + (Vector3.forward * 0.1f);
+        transform.position = transform.position + (transform.forward * 0.1f);
             
         Destroy(parentObject);
             

@@ -64,7 +64,7 @@ public class BotController : MonoBehaviour
         {
             hasSound = true;
         }
-        hasSound = true;
+        hasSound = hasSound && sound != null;
         if (IsAnimation)
         {
             animationbot = AnimationObject.GetComponent<Animation>();
@@ -325,7 +325,7 @@ public class BotController : MonoBehaviour
                             tq = transform.rotation;
                             transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
                             StartCoroutine(ParticleShoot());
-                            if (Random.Range(0, 100) < ChanceToAttack * 0.8f * (CurrentDistance / DistanceToAttack) + ChanceToAttack * 0.2f)
+                            if (Random.Range(0, 100) < ChanceToAttack * 0.8f * (1f - CurrentDistance / DistanceToAttack) + ChanceToAttack * 0.2f)
                                 GameController.Instance.playerData.ChangeHealth(-Damage, true, true, "enemy");
                         }
                         else
@@ -546,7 +546,7 @@ public class BotController : MonoBehaviour
     {
         if (!canMoveInWater && col.tag != "Player" && HealthCurrent > 0 && col.tag == "botBorder" && Type != BotType.Fish)
         {
-            uwtmr = 0;
+            uwtmr = Time.deltaTime;
         }
     }
 

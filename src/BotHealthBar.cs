@@ -31,7 +31,7 @@ public class BotHealthBar : MonoBehaviour {
 			// back part 0.75.
 			percent = (float)bot.HealthCurrent/bot.HealthMax;
 			barIndicatorTransform.localScale = new Vector3(percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);
-			barBackTransform.localScale = new Vector3(1f - percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);
+			barBackTransform.localScale = new Vector3(1f - percent, barBackTransform.localScale.y, barBackTransform.localScale.z);
 			transform.rotation = cameraTransform.rotation;
 		}
 	}

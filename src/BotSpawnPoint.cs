@@ -78,7 +78,7 @@ public class BotSpawnPoint : MonoBehaviour {
 							if(d > 0.001F && d < md){
 								md = d;
 							}
-						} else { bots.RemoveAt(i);}
+						} else { bots.RemoveAt(i--);}
 					}
 					// At fish points, 90% of attempts are stopped by forcing the spacing test to
 					// fail.
@@ -98,7 +98,7 @@ public class BotSpawnPoint : MonoBehaviour {
 							if(total > randomPoint)
 								break;
 						}
-						g = Instantiate(botAnimals[j], transform.position + new Vector3(0, 1F, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)))as GameObject;
+						g = Instantiate((type == BotType.Fish ? botFishes : type == BotType.Bird ? botBirds : botAnimals)[j], transform.position + new Vector3(0, 1F, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)))as GameObject;
 						BotController ct = g.GetComponent<BotController>();
 						if(ct){ct.WaterHeight = wtrtr.position.y - 2F;}
 						g.transform.SetParent(transform);

@@ -90,6 +90,7 @@ public class BoxPack : InventoryPanel
 					if(count[i]<=0){
 						itemsDictionary.Remove(type[i]);
 						Destroy(item.gameObject);
+						CurrentSize-=1;
 					}
 					item.count = count[i];
 				}else{
@@ -117,6 +118,7 @@ public class BoxPack : InventoryPanel
 			if(count<=0){
 				itemsDictionary.Remove(type);
 				Destroy(item.gameObject);
+				CurrentSize-=1;
 			}
 			item.count += count;
 			CanPoot = true;

@@ -256,7 +256,7 @@ public class Creator : MonoBehaviour
         {
             if (trees[i].layer == 8)
             {
-                if (trees[i] == obj) break;
+                if (trees[i] == obj) continue;
                 if (Vector3.Distance(transform.position - offsetPosition, trees[i].transform.position) < 0.1f)
                 {
                     return;

@@ -4,7 +4,7 @@ using UnityEngine;
 public class FreezeRigidbodyKostil : MonoBehaviour
 {
     private Vector3 startPosition;
-    private Quaternion startRotation;
+    private Vector3 startRotation;
 
     public bool lockRotX;
     public bool lockRotY;
@@ -16,7 +16,7 @@ public class FreezeRigidbodyKostil : MonoBehaviour
 
     void Start()
     {
-        startRotation = transform.rotation;
+        startRotation = transform.eulerAngles;
         startPosition = transform.position;
 
         Rigidbody rb = GetComponent<Rigidbody>();
@@ -32,7 +32,7 @@ public class FreezeRigidbodyKostil : MonoBehaviour
 
     void Update()
     {
-        Quaternion realRotation = transform.rotation;
+        Vector3 realRotation = transform.eulerAngles;
         if (lockRotX)
         {
             realRotation.x = startRotation.x;
@@ -46,7 +46,7 @@ public class FreezeRigidbodyKostil : MonoBehaviour
             realRotation.z = startRotation.z;
         }
 
-        transform.rotation = realRotation;
+        transform.eulerAngles = realRotation;
 
         Vector3 realPosition = transform.position;
         if (lockPosX)

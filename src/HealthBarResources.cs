@@ -41,6 +41,7 @@ public class HealthBarResources : MonoBehaviour
         if (v < 0)
         {
             bar.SetActive(false);
+            eliteImage.SetActive(false);
         }
         else
         {

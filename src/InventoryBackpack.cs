@@ -105,7 +105,7 @@ public class InventoryBackpack : InventoryPanel
 
 		public void UpdateItemCount(ItemType type, int count){
 
-			if(count>0){
+			if(count>0 || itemsDictionary.ContainsKey(type)){
 				InventoryItem item;
 				if(itemsDictionary.ContainsKey(type)){	
 					item = itemsDictionary[type];
@@ -133,7 +133,7 @@ public class InventoryBackpack : InventoryPanel
 		}
 		
 	public void UpdateItemsCount(){
-		int myCoint = itemsDictionary.Count;
+		int myCoint = GameController.Instance.playerData.counterGathered.Length;
 		
 		List<ItemType> allItems = new List<ItemType>();
 		for(int i=0; i<myCoint; i++){

@@ -143,7 +143,7 @@ public class InventoryBackpackBox : InventoryPanel
 	
 			
 	public void UpdateItemsCount(){
-		int myCount = itemsDictionary.Count;
+		int myCount = GameController.Instance.playerData.counterGathered.Length;
 		
 		List<ItemType> allItems = new List<ItemType>();
 		for(int i=0; i<myCount; i++){
@@ -158,7 +158,7 @@ public class InventoryBackpackBox : InventoryPanel
 		updateItems.AddRange(noHaveItems);
 		foreach(ItemType t in updateItems){
 			int count = GameController.Instance.playerData.counterGathered[(int)t];
-			UpdateItemCount(t, count);
+			UpdateItemCount(t, count, true);
 		}
 	}
 }

@@ -54,7 +54,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         get { return _showCount; }
         set
         {
-            countText.enabled = true;
+            countText.enabled = value;
             _showCount = value;
         }
     }

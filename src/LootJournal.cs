@@ -85,6 +85,8 @@ public class LootJournal : MonoBehaviour {
         {
             DeleteItem(messages.Dequeue());
         }
+        int row = 0;
+        foreach (LootMessage m in messages) if (m.screenObject != null) m.screenObject.transform.localPosition = new Vector3(0, 0 - row++ * o.GetComponent<RectTransform>().sizeDelta.y);
     }
 
     private void DeleteItem(LootMessage it)

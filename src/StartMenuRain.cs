@@ -18,10 +18,10 @@ public class StartMenuRain : MonoBehaviour
     void OnDrawGizmos()
     {
         Vector3 o = transform.position;        
-        Debug.DrawLine(new Vector3(o.x + width, o.y, o.z + height), new Vector3(o.x + width, o.y, o.z - height));
-        Debug.DrawLine(new Vector3(o.x + width, o.y, o.z - height), new Vector3(o.x - width, o.y, o.z - height));
-        Debug.DrawLine(new Vector3(o.x - width, o.y, o.z - height), new Vector3(o.x - width, o.y, o.z + height));
-        Debug.DrawLine(new Vector3(o.x - width, o.y, o.z + height), new Vector3(o.x + width, o.y, o.z + height));
+        Debug.DrawLine(new Vector3(o.x + width * 0.5f, o.y, o.z + height * 0.5f), new Vector3(o.x + width * 0.5f, o.y, o.z - height * 0.5f));
+        Debug.DrawLine(new Vector3(o.x + width * 0.5f, o.y, o.z - height * 0.5f), new Vector3(o.x - width * 0.5f, o.y, o.z - height * 0.5f));
+        Debug.DrawLine(new Vector3(o.x - width * 0.5f, o.y, o.z - height * 0.5f), new Vector3(o.x - width * 0.5f, o.y, o.z + height * 0.5f));
+        Debug.DrawLine(new Vector3(o.x - width * 0.5f, o.y, o.z + height * 0.5f), new Vector3(o.x + width * 0.5f, o.y, o.z + height * 0.5f));
     }
 
 	void Update () {

@@ -96,7 +96,7 @@ public class TreeController : MonoBehaviour
             {
                 int t = startCount[i];
 
-                for (int j = startCount[i]+1; j < loot.ingredients[i].count; j++)
+                for (int j = startCount[i]; j < loot.ingredients[i].count; j++)
                 {
                     if (Random.Range(0, 100) <= P[i])
                     {

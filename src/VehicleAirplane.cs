@@ -37,6 +37,7 @@ public class VehicleAirplane : MonoBehaviour {
 		
 		pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
 		pltr.GetComponent<CharacterController>().enabled = true;
+		pltr.GetComponent<AudioSource>().enabled = true;
 		
 		btn.transform.localScale = new Vector3(0f, 0f, 0f);
 		

@@ -40,6 +40,7 @@ public class VehicleCar : MonoBehaviour {
 		
 		
 		pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
+		pltr.GetComponent<AudioSource>().enabled = true;
 		
 		btn.transform.localScale = new Vector3(0f, 0f, 0f);
 		

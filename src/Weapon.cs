@@ -111,7 +111,7 @@ public class Weapon : MonoBehaviour {
 			if (wp!=null)
 				playerController = wp.GetComponent<PlayerController>();
 			if ((weaponType == WeaponType.Bow) && (arrowPrefab==null))
-				Resources.Load("Prefabs/ArrowPrefab.prefab");
+				arrowPrefab = Resources.Load("Prefabs/ArrowPrefab");
 			if ((weaponType == WeaponType.FishingRod) && (playerRbody == null))
 				playerRbody = playerController.GetComponent<Rigidbody>();
 		}
@@ -160,7 +160,7 @@ public class Weapon : MonoBehaviour {
 				canFire = true;
 			}
 		}
-		if (isBot){
+		else if (isBot){
 			canFire = false;
 			if (hasSound){
 				sound.clip = soundFire;
@@ -383,7 +383,7 @@ public class Weapon : MonoBehaviour {
 					}
 					fishTimer -= Time.deltaTime;
 					if (fishTimer<=0){
-						if ((!fishIsCaught)&&(Random.value>fishingChance))
+						if ((!fishIsCaught)&&(Random.value<fishingChance))
 							fishIsCaught = true;
 						ReleaseBow();
 					}

@@ -43,6 +43,7 @@ public class WeaponsStrenght : MonoBehaviour {
 				if(weapon.Durability <= 0)
 				{
 					weapon.isEnchanted = false;
+					itcurrent = GameController.Instance.weaponController.currentWeaponType;
 					flag = true;
 					t = 1.0f; 
 				}
@@ -67,7 +68,7 @@ public class WeaponsStrenght : MonoBehaviour {
 
 	private void BreakWeapon(ItemType it)
 	{
-		Weapon weapon = WeaponController.Instance.GetCurrentWeapon();
+		Weapon weapon = WeaponController.Instance.GetWeapon(WeaponController.Instance.GetNumber(it));
 		weapon.Durability = weapon.DurabilityMax;
 		GameController.Instance.Equip(ItemType.Fists);
 		GameController.Instance.ConsumeItem(it);
@@ -84,7 +85,7 @@ public class WeaponsStrenght : MonoBehaviour {
 			
 			if( t < 0 )
 			{					
-				BreakWeapon(GameController.Instance.weaponController.currentWeaponType);
+				BreakWeapon(itcurrent);
 			}
 		}
 	}

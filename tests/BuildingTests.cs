@@ -422,9 +422,13 @@ public class BuildingTests : SceneTest
         player.transform.rotation = Quaternion.Euler(10, 90, 0);
         car.SetInCarFalse();
         Assert.Equal(90f, player.transform.eulerAngles.y, 1); // the heading stays
+        Assert.True(player.GetComponent<AudioSource>().enabled);
+        plane.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Assert.False(player.GetComponent<AudioSource>().enabled);
         player.transform.rotation = Quaternion.Euler(0, 300, 0);
         plane.SetInCarFalse();
         Assert.Equal(300f, player.transform.eulerAngles.y, 1);
+        Assert.True(player.GetComponent<AudioSource>().enabled);
         Assert.True(body.useGravity);
         Assert.True(player.GetComponent<CharacterController>().enabled);
         Assert.True(player.GetComponent<FirstPersonController>().enabled);

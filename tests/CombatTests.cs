@@ -1,5 +1,6 @@
 // Covers J2 Gathering, J9 Weapons, J10 Fishing, J12 Animals, J13 Survival stats and death, J14 Sleeping.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -121,6 +122,19 @@ public class CombatTests : SceneTest
         arrow.SendMessage("OnCollisionEnter", new Collision(bot.GetComponent<Collider>()));
         Assert.True(bot.HealthCurrent < bot.HealthMax);
         Assert.Equal(bot.transform, arrow.transform.parent);
+
+        // A bot's gun shoots once a shot and is ready again after one delay.
+        var botGun = GameScene.Obj("BotGun", null).AddComponent<Weapon>();
+        botGun.isBot = botGun.isActive = true;
+        botGun.weaponType = WeaponType.Gun;
+        botGun.bulletsInMag = 3;
+        botGun.shootDelay = 0.5f;
+        botGun.transform.position = new Vector3(0, 100, 0);
+        FrameDriver.Step();
+        botGun.Fire();
+        FrameDriver.Step(12, 0.05f);
+        Assert.Equal(2, botGun.bulletsInMag);
+        Assert.True(botGun.canFire);
         Assert.Empty(FrameDriver.Errors);
     }
 
@@ -143,6 +157,18 @@ public class CombatTests : SceneTest
         Assert.Equal(ItemType.Fists, gc.weaponController.currentWeaponType);
         Assert.Equal(0, Count(ItemType.Club));
         Assert.Equal(club.DurabilityMax, club.Durability);
+
+        // Another weapon taken up while the worn club breaks stays; the club goes.
+        gc.LootTheItem(ItemType.Club, 1);
+        gc.Equip(ItemType.Club);
+        club.Durability = 1f;
+        Hit(rock);
+        gc.LootTheItem(ItemType.Pistol, 1);
+        gc.Equip(ItemType.Pistol);
+        FrameDriver.Step(40, 0.05f);
+        Assert.Equal(0, Count(ItemType.Club));
+        Assert.Equal(1, Count(ItemType.Pistol));
+        Assert.Equal(club.DurabilityMax, club.Durability);
         Assert.Empty(FrameDriver.Errors);
     }
 
@@ -158,7 +184,7 @@ public class CombatTests : SceneTest
         gc.Equip(ItemType.FishingPole);
         var rod = wc.GetCurrentWeapon();
         rod.fishTime = 2f;
-        rod.fishingChance = -1f;
+        rod.fishingChance = 2f; // always a bite
         var sea = WorldController.Instance.water.GetComponent<Collider>();
 
         wc.SetFire(true); // cast from the raft, out over the sea
@@ -193,14 +219,20 @@ public class CombatTests : SceneTest
         spawn.botAnimals = new[] { GameScene.Animal("Boar", GameScene.prefabs), GameScene.Animal("Wolf", GameScene.prefabs) };
         var near = Object.Instantiate(point);
         near.transform.position = new Vector3(10, 0, 0);
+        var birds = Object.Instantiate(point).GetComponent<BotSpawnPoint>();
+        birds.transform.position = new Vector3(-100, 0, 0);
+        birds.botType = BotType.Bird;
+        birds.botBirds = new[] { GameScene.Animal("Gull", GameScene.prefabs), GameScene.Animal("Crow", GameScene.prefabs) };
         point.SetActive(true);
         near.SetActive(true);
+        birds.gameObject.SetActive(true);
         FrameDriver.Step(70, 0.1f);
 
         Assert.Single(spawn.bots);
         Assert.StartsWith("Wolf", spawn.bots[0].name);
         Assert.Empty(near.GetComponent<BotSpawnPoint>().bots);
-        Assert.Equal(spawn.bots, BotSpawnPoint.allBots);
+        Assert.StartsWith("Crow", Assert.Single(birds.bots).name);
+        Assert.Equal(spawn.bots.Concat(birds.bots).OrderBy(b => b.name), BotSpawnPoint.allBots.OrderBy(b => b.name));
         Assert.NotEqual(new Vector3(100, 1, 0), spawn.bots[0].transform.position);
         Assert.Empty(FrameDriver.Errors);
     }
@@ -233,6 +265,25 @@ public class CombatTests : SceneTest
 
         FrameDriver.Step(64, 1f);
         Assert.True(bot == null);
+
+        // An animal made without one of its sounds still dies, silently.
+        var mutePrefab = GameScene.Animal("Mute", GameScene.prefabs);
+        mutePrefab.GetComponent<BotController>().SoundDeath = null;
+        var mute = Object.Instantiate(mutePrefab).GetComponent<BotController>();
+        mute.transform.position = new Vector3(0, 2, 20);
+        mute.GetHit(100f);
+        FrameDriver.Step();
+        Assert.Equal(BotState.Death, mute.State);
+
+        // A shooter close by hits far more often than not.
+        Random.InitState(7);
+        var shooter = Animal(gc.pltr.position + new Vector3(0, 0, 3));
+        shooter.canShoot = true;
+        shooter.DistanceToAttack = 30f;
+        shooter.Damage = 1;
+        float health = gc.playerData.healthCurrent;
+        FrameDriver.Step(150, 0.1f);
+        Assert.InRange(health - gc.playerData.healthCurrent, 7f, 10f); // of about ten shots
         Assert.Empty(FrameDriver.Errors);
     }
 

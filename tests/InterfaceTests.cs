@@ -1,5 +1,6 @@
 // Covers J22 (messages and UI helpers), J23 (intro and tutorial), J24 (menus and links).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -19,6 +20,7 @@ public class InterfaceTests : SceneTest
         Assert.Equal(3, journal.childCount);
         var first = journal.GetChild(0).GetComponent<LootJournalItem>();
         Assert.Equal("msg2", first.text.text);
+        Assert.Equal(new[] { 0f, -100f, -200f }, Enumerable.Range(0, 3).Select(i => journal.GetChild(i).localPosition.y));
         Assert.False(first.imag.transform.parent.gameObject.activeSelf);
         LootJournal.Instance.AddText("with icon", GameScene.blank);
         FrameDriver.Step();

@@ -294,7 +294,8 @@ public class WorldTests : SceneTest
         var doomed = GameScene.Obj("Doomed", null).AddComponent<DestroyMeAfter>();
         doomed.timer = 1.5f;
         var frozen = GameScene.Obj("Frozen", null);
-        frozen.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
+        frozen.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX;
+        frozen.transform.rotation = Quaternion.Euler(30, 0, 0);
         frozen.AddComponent<FreezeRigidbodyKostil>();
 
         var changer = GameScene.Obj("Changer", null).AddComponent<ChangeObjectToPrefab>();
@@ -339,9 +340,11 @@ public class WorldTests : SceneTest
         Near(new Vector3(3, 0, 4), pine.position);
 
         frozen.transform.position = new Vector3(1, 7, 1);
+        frozen.transform.rotation = Quaternion.Euler(10, 90, 0); // turned about y, tipped in x
         FrameDriver.Step(1f);
         Assert.True(doomed == null);
         Near(new Vector3(1, 0, 1), frozen.transform.position);
+        Near(new Vector3(30, 90, 0), frozen.transform.eulerAngles);
         Assert.Empty(FrameDriver.Errors);
     }
 
