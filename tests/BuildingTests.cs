@@ -1,4 +1,4 @@
-// Covers J7 Building, J8 Saved builds, J16 Boxes, J17 Pickups, J18 Planting and desalting, J19 Vehicles.
+// Covers Building, Saved builds, Boxes, Pickups, Planting and desalting, Vehicles.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,7 +57,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J7_Building_stands_on_the_raft_and_islands_but_not_on_the_sea_and_cancels()
+    public void Building_stands_on_the_raft_and_islands_but_not_on_the_sea_and_cancels()
     {
         var gc = StartGame();
         gc.LootTheItem(ItemType.BFloor, 3);
@@ -106,7 +106,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J7_Raft_piece_built_on_a_point_takes_its_cell_and_hides_taken_points()
+    public void Raft_piece_built_on_a_point_takes_its_cell_and_hides_taken_points()
     {
         var gc = StartGame();
         var raft = RaftController.Instance;
@@ -139,7 +139,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J8_Saved_builds_are_cleared_when_destroyed_and_stand_again_after_restart()
+    public void Saved_builds_are_cleared_when_destroyed_and_stand_again_after_restart()
     {
         var gc = StartGame();
         gc.LootTheItem(ItemType.BRaft, 1);
@@ -199,7 +199,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J16_Box_opens_beside_the_backpack_moves_items_both_ways_and_keeps_contents()
+    public void Box_opens_beside_the_backpack_moves_items_both_ways_and_keeps_contents()
     {
         var gc = StartGame();
         gc.LootTheItem(ItemType.BBox, 1);
@@ -256,7 +256,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J17_Pickups_take_a_dead_animal_into_the_backpack()
+    public void Pickups_take_a_dead_animal_into_the_backpack()
     {
         var gc = StartGame();
         var deer = Object.Instantiate(GameScene.Animal("Deer", GameScene.prefabs), new Vector3(0f, 0f, 3f), Quaternion.identity);
@@ -280,7 +280,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J17_Pickups_leave_what_does_not_fit_and_hide_the_button_out_of_reach()
+    public void Pickups_leave_what_does_not_fit_and_hide_the_button_out_of_reach()
     {
         var gc = StartGame();
         gc.LootTheItem(ItemType.Stone, 1);
@@ -305,7 +305,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J18_Planting_and_desalting_count_down_and_taking_resets_the_spot()
+    public void Planting_and_desalting_count_down_and_taking_resets_the_spot()
     {
         var gc = StartGame();
         var plant = GameScene.Obj("Plant", null).AddComponent<Plant>();
@@ -383,7 +383,7 @@ public class BuildingTests : SceneTest
     }
 
     [Fact]
-    public void J19_Vehicles_take_the_player_in_and_out_and_steer_with_forces()
+    public void Vehicles_take_the_player_in_and_out_and_steer_with_forces()
     {
         var gc = StartGame();
         var player = Player;

@@ -1,4 +1,4 @@
-// Covers J2 Gathering, J9 Weapons, J10 Fishing, J12 Animals, J13 Survival stats and death, J14 Sleeping.
+// Covers Gathering, Weapons, Fishing, Animals, Survival stats and death, Sleeping.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -33,7 +33,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J2_Gathering_chops_a_tree_into_loot_scores_and_xp()
+    public void Gathering_chops_a_tree_into_loot_scores_and_xp()
     {
         var gc = StartGame();
         var wc = gc.weaponController;
@@ -73,7 +73,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J9_Weapons_melee_gun_and_bow()
+    public void Weapons_melee_gun_and_bow()
     {
         var gc = StartGame();
         var wc = gc.weaponController;
@@ -139,7 +139,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J9_Weapon_wears_and_breaks_back_to_fists()
+    public void Weapon_wears_and_breaks_back_to_fists()
     {
         var gc = StartGame();
         gc.LootTheItem(ItemType.Club, 1);
@@ -173,7 +173,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J10_Fishing_cast_in_water_runs_the_timer_and_loots_a_fish()
+    public void Fishing_cast_in_water_runs_the_timer_and_loots_a_fish()
     {
         var gc = StartGame();
         var wc = gc.weaponController;
@@ -208,7 +208,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J12_Animals_spawn_by_weight_in_the_distance_window()
+    public void Animals_spawn_by_weight_in_the_distance_window()
     {
         var gc = StartGame();
         var point = GameScene.Obj("SpawnPoint", null, false);
@@ -238,7 +238,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J12_Animals_follow_hurt_take_hits_die_and_disappear()
+    public void Animals_follow_hurt_take_hits_die_and_disappear()
     {
         var gc = StartGame();
         var bot = Animal(new Vector3(0, 2, 30));
@@ -288,7 +288,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J12_Fish_swims_and_turns_back()
+    public void Fish_swims_and_turns_back()
     {
         StartGame();
         var fish = GameScene.Obj("Fish", null).AddComponent<BotSimpleFish>();
@@ -300,7 +300,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J13_Survival_zone_damage_fade_clothes_and_death()
+    public void Survival_zone_damage_fade_clothes_and_death()
     {
         var gc = StartGame();
         var data = gc.playerData;
@@ -347,7 +347,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J13_Drowning_spends_energy_then_health()
+    public void Drowning_spends_energy_then_health()
     {
         var gc = StartGame();
         var fx = GameScene.Obj("WaterFX", null, false).AddComponent<WaterFX>();
@@ -372,7 +372,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J13_Campfire_status_icons_stat_bar()
+    public void Campfire_status_icons_stat_bar()
     {
         var gc = StartGame();
         var fire = GameScene.Obj("CampfireZone", null).AddComponent<CampfireZone>();
@@ -417,7 +417,7 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void J14_Sleeping_fades_heals_restores_energy_and_advances_the_day()
+    public void Sleeping_fades_heals_restores_energy_and_advances_the_day()
     {
         var gc = StartGame();
         var data = gc.playerData;

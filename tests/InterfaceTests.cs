@@ -1,4 +1,4 @@
-// Covers J22 (messages and UI helpers), J23 (intro and tutorial), J24 (menus and links).
+// Covers messages and UI helpers, intro and tutorial, menus and links.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -11,7 +11,7 @@ using Xunit;
 public class InterfaceTests : SceneTest
 {
     [Fact]
-    public void J22_LootJournal_and_FloatedText_show_messages_that_vanish()
+    public void LootJournal_and_FloatedText_show_messages_that_vanish()
     {
         StartGame();
         var journal = LootJournal.Instance.transform;
@@ -45,7 +45,7 @@ public class InterfaceTests : SceneTest
     }
 
     [Fact]
-    public void J22_ModalWindow_SimpleFader_and_HideByTimer()
+    public void ModalWindow_SimpleFader_and_HideByTimer()
     {
         var gc = StartGame();
         string answer = null;
@@ -90,7 +90,7 @@ public class InterfaceTests : SceneTest
     }
 
     [Fact]
-    public void J22_LoadingAnim_ShowHide_and_ScrollSizeChange_update_each_frame()
+    public void LoadingAnim_ShowHide_and_ScrollSizeChange_update_each_frame()
     {
         var loading = GameScene.Obj("Loading", null, false);
         var txt = loading.AddComponent<Text>();
@@ -127,7 +127,7 @@ public class InterfaceTests : SceneTest
     }
 
     [Fact]
-    public void J22_SoundManager_sets_up_and_plays_sounds_by_name()
+    public void SoundManager_sets_up_and_plays_sounds_by_name()
     {
         var go = GameScene.Obj("Sounds", null, false);
         var existing = GameScene.Obj("Chop", go.transform).AddComponent<AudioSource>();
@@ -166,7 +166,7 @@ public class InterfaceTests : SceneTest
     }
 
     [Fact]
-    public void J22_ButtonTrigger_shows_button_while_player_inside()
+    public void ButtonTrigger_shows_button_while_player_inside()
     {
         var gc = StartGame();
         var btnGo = GameScene.Obj("ButtonUse", gc.plaingpanel.transform, false);
@@ -208,7 +208,7 @@ public class InterfaceTests : SceneTest
     }
 
     [Fact]
-    public void J23_Intro_pages_advance_and_the_last_opens_the_tutorial()
+    public void Intro_pages_advance_and_the_last_opens_the_tutorial()
     {
         var gc = StartGame();
         gc.SwitchIntro(false);
@@ -257,7 +257,7 @@ public class InterfaceTests : SceneTest
     }
 
     [Fact]
-    public void J24_Menus_load_scenes_and_links_open_for_the_company()
+    public void Menus_load_scenes_and_links_open_for_the_company()
     {
         string company = Application.companyName;
         int count = SceneManager.sceneCountInBuildSettings;

@@ -1,4 +1,4 @@
-// Covers J3 Backpack, J4 Eating, J5 Crafting, J6 Recipe data, J11 Enchanting, J15 Clothes, J25 Ads and cloud data.
+// Covers Backpack, Eating, Crafting, Recipe data, Enchanting, Clothes, Ads and cloud data.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -50,7 +50,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J3_Backpack_loot_consume_click_and_full()
+    public void Backpack_loot_consume_click_and_full()
     {
         var gc = StartGame();
         var pd = gc.playerData;
@@ -114,7 +114,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J4_Eating_food_stats_go_to_player_and_one_is_eaten()
+    public void Eating_food_stats_go_to_player_and_one_is_eaten()
     {
         var gc = StartGame();
         var pd = gc.playerData;
@@ -135,7 +135,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J5_Crafting_at_a_campfire_area_consumes_and_loots()
+    public void Crafting_at_a_campfire_area_consumes_and_loots()
     {
         var gc = StartGame();
         var pd = gc.playerData;
@@ -179,7 +179,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J5_Crafting_rules_level_full_backpack_tools()
+    public void Crafting_rules_level_full_backpack_tools()
     {
         var gc = StartGame();
         var pd = gc.playerData;
@@ -234,7 +234,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J6_Recipe_data_is_read_into_recipes()
+    public void Recipe_data_is_read_into_recipes()
     {
         var loader = GameScene.Obj("DataLoader", null).AddComponent<DataLoader>();
         FrameDriver.Step(215, 1f / 30f);
@@ -249,7 +249,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J11_Enchanting_the_equipped_weapon_uses_a_crystal()
+    public void Enchanting_the_equipped_weapon_uses_a_crystal()
     {
         var gc = StartGame();
         gc.LootTheItem(ItemType.Club, 1);
@@ -287,7 +287,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J15_Clothes_worn_raise_maxima_wear_out_and_come_off()
+    public void Clothes_worn_raise_maxima_wear_out_and_come_off()
     {
         var gc = StartGame();
         var pd = gc.playerData;
@@ -319,7 +319,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J15_Clothes_rules_bag_full_backpack_and_breaking()
+    public void Clothes_rules_bag_full_backpack_and_breaking()
     {
         var gc = StartGame();
         var pd = gc.playerData;
@@ -385,7 +385,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J25_Ads_interval_buying_and_loading_panel()
+    public void Ads_interval_buying_and_loading_panel()
     {
         var gc = StartGame();
         GBNHZshow.Instance.shown.Clear();
@@ -415,7 +415,7 @@ public class InventoryTests : SceneTest
     }
 
     [Fact]
-    public void J25_Buying_refusals_and_loading_panel_other_order()
+    public void Buying_refusals_and_loading_panel_other_order()
     {
         var gc = StartGame();
         var pd = gc.playerData;

@@ -1,4 +1,4 @@
-// Covers J1 (world tiles), J20 (day, weather, water), J21 (map) and J26 (scene helpers).
+// Covers world tiles, day, weather, water, map and scene helpers.
 using System.Collections;
 using System.Linq;
 using UnityEngine;
@@ -23,7 +23,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void J1_World_ring_generates_saves_loads_and_shifts()
+    public void World_ring_generates_saves_loads_and_shifts()
     {
         StartGame();
         var w = WorldController.Instance;
@@ -99,7 +99,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void J20_Day_night_rain_and_underwater()
+    public void Day_night_rain_and_underwater()
     {
         var gc = StartGame();
         var day = DayNightSurvival.Instance;
@@ -174,7 +174,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void J21_Map_icons_fog_and_pointer()
+    public void Map_icons_fog_and_pointer()
     {
         GameScene.Build();
         var gc = GameController.Instance;
@@ -267,7 +267,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void J26_Scene_helpers_act_on_their_objects()
+    public void Scene_helpers_act_on_their_objects()
     {
         // Optimizer hides tagged objects out of range (squared distance), skipping water layers.
         var near = GameScene.Obj("Near", null); near.tag = "Hide"; near.transform.position = new Vector3(5, 0, 0);
@@ -349,7 +349,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void J26_Utility_helpers_wait_pick_and_look_up()
+    public void Utility_helpers_wait_pick_and_look_up()
     {
         // CoroutineUtil waits real time, so it ends while the game is paused.
         var host = GameScene.Obj("Host", null).AddComponent<RandomObject>();
