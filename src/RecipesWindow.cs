@@ -69,7 +69,7 @@ public class RecipesWindow : MonoBehaviour
 
                 if (recipe.recList == GameController.Instance.playerData.recList)
                 {
-                    GameObject o = Instantiate(recipeItemPrefab) as GameObject;
+                    GameObject o = Instantiate(recipeItemPrefab);
                     RecipeItem item = o.GetComponent<RecipeItem>();
                     item.craftingRecipe = recipe;
                     o.transform.SetParent(recipesGridTrf, false);
@@ -102,7 +102,7 @@ public class RecipesWindow : MonoBehaviour
 
                 if (recipe.recList.ToString() == recipetype)
                 {
-                    GameObject o = Instantiate(recipeItemPrefab) as GameObject;
+                    GameObject o = Instantiate(recipeItemPrefab);
                     RecipeItem item = o.GetComponent<RecipeItem>();
                     item.craftingRecipe = recipe;
                     o.transform.SetParent(recipesGridTrf, false);
