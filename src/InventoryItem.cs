@@ -125,11 +125,11 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     {
         if (itemStats.itemClass == ItemClass.Weapon)
         {
-            var _currentWeapon = GameController.Instance.weaponController.GetNumber(itemStats.type);
-            if (_currentWeapon >= 0)
+            var weaponNumber = GameController.Instance.weaponController.GetNumber(itemStats.type);
+            if (weaponNumber >= 0)
             {
                 this.durabilityBar.gameObject.SetActive(true);
-                var weapon = WeaponController.Instance.GetWeapon(_currentWeapon);
+                var weapon = WeaponController.Instance.GetWeapon(weaponNumber);
                 this.durabilityBar.fillAmount = weapon.Durability / weapon.DurabilityMax;
             }
             else
