@@ -60,9 +60,9 @@ public class LootJournal : MonoBehaviour {
 
         if (image == null) //if there is no image needed to be shown
         {
-            Vector2 rrect = o.GetComponent<LootJournalItem>().text.GetComponent<RectTransform>().offsetMin;
-            rrect.x = 0;
-            o.GetComponent<LootJournalItem>().text.GetComponent<RectTransform>().offsetMin = rrect;
+            Vector2 offsetMin = o.GetComponent<LootJournalItem>().text.GetComponent<RectTransform>().offsetMin;
+            offsetMin.x = 0;
+            o.GetComponent<LootJournalItem>().text.GetComponent<RectTransform>().offsetMin = offsetMin;
 
             o.GetComponent<LootJournalItem>().imag.transform.parent.gameObject.SetActive(false);
         }
