@@ -13,17 +13,17 @@ public class ShowHide : MonoBehaviour
 	
 	public List<GameObject> btnTree;
 
-	bool b;
+	bool anyMenuOpen;
 	int i;
 
 	void Update () {
-		b = false;
+		anyMenuOpen = false;
 		foreach(var g in menu){
 			if(g != null && g.activeSelf){
-				b = true;
+				anyMenuOpen = true;
 			}
 		}
-		if(b){
+		if(anyMenuOpen){
 			foreach(var obj in btnTree){
 				// State changes only when it differs, so SetActive isn't called every frame.
 				if(!obj.activeSelf){
