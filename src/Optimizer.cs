@@ -6,7 +6,7 @@ public class Optimizer : MonoBehaviour {
 	public string hidedTag;
 
 
-	int x;
+	int index;
 	float d;
 	float dx, dy;
 	GameObject [] gos;
@@ -20,18 +20,18 @@ public class Optimizer : MonoBehaviour {
 		if(gos.Length == 0) return;
 
 	 	for(int i = 0;i<steps;i++){
-			x++;
-			if(x >= gos.Length){x=0;}
-			if(gos[x] != null){	
-				if(gos[x].layer == 17 || gos[x].layer == 4) continue;
+			index++;
+			if(index >= gos.Length){index=0;}
+			if(gos[index] != null){	
+				if(gos[index].layer == 17 || gos[index].layer == 4) continue;
 
-				dx = transform.position.x-gos[x].transform.position.x;
-				dy = transform.position.z-gos[x].transform.position.z; 
+				dx = transform.position.x-gos[index].transform.position.x;
+				dy = transform.position.z-gos[index].transform.position.z; 
 				d = dx*dx+dy*dy;
 				if (d < dist){
-					if( !gos[x].activeSelf) {gos[x].SetActive(true);}
+					if( !gos[index].activeSelf) {gos[index].SetActive(true);}
 				}else{ 
-					if( gos[x].activeSelf){gos[x].SetActive(false);}
+					if( gos[index].activeSelf){gos[index].SetActive(false);}
 				}	
 			}
 		}
