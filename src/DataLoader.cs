@@ -7,16 +7,16 @@ public class DataLoader : MonoBehaviour {
 	string[] strLines;
 	string[] strLine;
 	int k = 0; //iterator
-	int t;
-	bool b = false;
+	int framesWaited;
+	bool waitOver = false;
 
 	void Update () {
-		if (!b) {
-			t++;
-			if (t>10) 
-				b = true;
+		if (!waitOver) {
+			framesWaited++;
+			if (framesWaited>10) 
+				waitOver = true;
 		}
-		if (b) {
+		if (waitOver) {
 			k++;
 			if (k == 10) {
 				TextAsset bindata = Resources.Load("Data/CraftData") as TextAsset;
