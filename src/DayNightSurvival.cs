@@ -90,7 +90,7 @@ public class DayNightSurvival : MonoBehaviour {
             stime = 0.0f;
         }
         prevh = h;
-        h = (int)((int)((int)(stime + offsetDayInGrad) % 360 / 15.0f));
+        h = (int)((int)(stime + offsetDayInGrad) % 360 / 15.0f);
         m = (int)((int)(stime + offsetDayInGrad) % 360 / 15.0f * 60) - h * 60;
         if(prevh > h)
         {
