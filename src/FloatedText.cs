@@ -28,10 +28,10 @@ public class FloatedText : MonoBehaviour
     /// <param name="inputText">Text to be displayed</param>
     public void PrintText(string inputText)
     {
-        GameObject obj = Instantiate(textPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        obj.GetComponent<UnityEngine.UI.Text>().text = inputText;
-        obj.transform.SetParent(this.transform);
-        obj.transform.localPosition = new Vector3(130, 0,0);
+        GameObject textObject = Instantiate(textPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        textObject.GetComponent<UnityEngine.UI.Text>().text = inputText;
+        textObject.transform.SetParent(this.transform);
+        textObject.transform.localPosition = new Vector3(130, 0,0);
     }
 }
 
@@ -43,17 +43,17 @@ public class FloatedTextItem : MonoBehaviour
     void Update()
     {
         //Moves the text down by delta time (makes if float) in 20 units per second 
-        Vector3 t = transform.position;
-        t.y -= 20 * Time.deltaTime;
-        transform.position = t;
+        Vector3 position = transform.position;
+        position.y -= 20 * Time.deltaTime;
+        transform.position = position;
 
         //Makes the text fade in speed 0.5 alpha units per second
-        Color d = GetComponent<UnityEngine.UI.Text>().color;
-        d.a -= 0.5f * Time.deltaTime;
-        GetComponent<UnityEngine.UI.Text>().color = d;
+        Color color = GetComponent<UnityEngine.UI.Text>().color;
+        color.a -= 0.5f * Time.deltaTime;
+        GetComponent<UnityEngine.UI.Text>().color = color;
 
         //Remove the item if it's alpha is fully transparent
-        if (d.a <= 0)
+        if (color.a <= 0)
         {
             Destroy(this.gameObject);
         }
