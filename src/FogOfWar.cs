@@ -48,7 +48,7 @@ public class FogOfWar : MonoBehaviour
 
     public void LoadMask(Texture2D _mask)
     {
-        timer = 5;
+        timer = UPDATE_TIME;
         mask = _mask;
         if (!mask)
         {
