@@ -28,8 +28,8 @@ public class InventoryCraft : InventoryPanel {
 		
 		if(itemsDictionary.ContainsKey(incomingItem.type)){
 			InventoryItem item = itemsDictionary[incomingItem.type];
-			InventoryItem item2 = InventoryBackpack.Instance.itemsDictionary[incomingItem.type];//текущий предмет. 
-			if(item.count<item2.count)
+			InventoryItem backpackItem = InventoryBackpack.Instance.itemsDictionary[incomingItem.type];//текущий предмет. 
+			if(item.count<backpackItem.count)
 				item.count+=1;
 			Destroy(incomingItem.gameObject);
 		}else{
