@@ -133,10 +133,10 @@ public class InventoryBackpack : InventoryPanel
 		}
 		
 	public void UpdateItemsCount(){
-		int myCoint = GameController.Instance.playerData.counterGathered.Length;
+		int myCount = GameController.Instance.playerData.counterGathered.Length;
 		
 		List<ItemType> allItems = new List<ItemType>();
-		for(int i=0; i<myCoint; i++){
+		for(int i=0; i<myCount; i++){
 			if(GameController.Instance.playerData.counterGathered[i]>0){
 				allItems.Add((ItemType)i);
 			}
