@@ -14,11 +14,11 @@ public class Arrow : MonoBehaviour {
 
     public float destroyTimer = 10f;
 
-    private float tdestr = 0.3f;
+    private float hitDelay = 0.3f;
 	
 	private void Awake() 
     {
-        tdestr = 0.3f;
+        hitDelay = 0.3f;
         coll = GetComponent<Collider>();
         rbody = GetComponent<Rigidbody>();
         force = GetComponent<ConstantForce>();
@@ -27,7 +27,7 @@ public class Arrow : MonoBehaviour {
     
 	private void Update()
     {
-        tdestr -= Time.deltaTime;
+        hitDelay -= Time.deltaTime;
         if (hasHit)
         {            
             destroyTimer -= Time.deltaTime;
@@ -75,21 +75,21 @@ public class Arrow : MonoBehaviour {
     {
         print (other.gameObject.name);
         
-        var hitQuery = other.gameObject;
+        var hitObject = other.gameObject;
         
-        if (tdestr < 0)
+        if (hitDelay < 0)
         {
             // Ignore the player
-            if (hitQuery.tag != "Player")
+            if (hitObject.tag != "Player")
             {
-                if (hitQuery.tag == "Animal")
+                if (hitObject.tag == "Animal")
                 {
-                    BotController botController = hitQuery.GetComponent<BotController>();
+                    BotController botController = hitObject.GetComponent<BotController>();
                     if (botController != null)
                     {
                         botController.GetHit(Random.Range(damage * 0.8f, damage));                
 
-                        BotController ctrl = hitQuery.GetComponent<BotController>();
+                        BotController ctrl = hitObject.GetComponent<BotController>();
                         if (ctrl != null && ctrl.gameObject != null)
                         {
                             transform.parent = ctrl.gameObject.transform;
