@@ -24,7 +24,7 @@ public class BotController : MonoBehaviour
     [Header("Звуки Атаки/Урона/Смерти")]
     public AudioClip SoundAttack, SoundGetHit, SoundDeath;
     private bool hasSound;
-    private float runSpeed, turnSpeed, attackTimer, wtmr, tmr, uwtmr, lastSeenPlayer;
+    private float runSpeed, turnSpeed, attackTimer, waitTimer, stateTimer, outOfBorderTimer, lastSeenPlayer;
     private BotHealthBar botHealthBar;
     private Transform pltr;
     private Quaternion tq;
@@ -96,9 +96,9 @@ public class BotController : MonoBehaviour
         runSpeed = MoveSpeed / 2.0f;
     }
 
-    void ChangeState(BotState a)
+    void ChangeState(BotState newState)
     {
-        State = a;
+        State = newState;
         if (WithAnimation)
         {
             if (State == BotState.Idle)
@@ -183,8 +183,8 @@ public class BotController : MonoBehaviour
             return;
         }
 
-        uwtmr = uwtmr > 0 ? uwtmr + Time.deltaTime : 0;
-        if (uwtmr > 3)
+        outOfBorderTimer = outOfBorderTimer > 0 ? outOfBorderTimer + Time.deltaTime : 0;
+        if (outOfBorderTimer > 3)
         {
             if (BotSpawnPoint.allBots != null && BotSpawnPoint.allBots.Contains(gameObject))
                 BotSpawnPoint.allBots.Remove(gameObject);
@@ -221,15 +221,15 @@ public class BotController : MonoBehaviour
             transform.rotation = Quaternion.Euler(new Vector3(0, transform.rotation.eulerAngles.y, 0));
         }
 
-        wtmr = wtmr > 0 ? wtmr - Time.deltaTime : 0;
+        waitTimer = waitTimer > 0 ? waitTimer - Time.deltaTime : 0;
 
-        if (wtmr != 0) return;
+        if (waitTimer != 0) return;
 
 
-        tmr += Time.deltaTime;
-        if (tmr > 2.0f)
+        stateTimer += Time.deltaTime;
+        if (stateTimer > 2.0f)
         {
-            tmr = 0;
+            stateTimer = 0;
             int rand = UnityEngine.Random.Range(0, 10);
 
             if (rand == 1)
@@ -291,7 +291,7 @@ public class BotController : MonoBehaviour
                     {
                         if (lastSeenPlayer < 0)
                         {
-                            wtmr = 2;
+                            waitTimer = 2;
                             turnSpeed = 0;
                             tq = transform.rotation;
                             transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180, 0));
@@ -438,9 +438,9 @@ public class BotController : MonoBehaviour
             if (GetComponent<CapsuleCollider>().direction == 1)
             {
                 GetComponent<CapsuleCollider>().direction = 2;
-                var v = GetComponent<CapsuleCollider>().center;
-                v.y -= GetComponent<CapsuleCollider>().radius;
-                GetComponent<CapsuleCollider>().center = v;
+                var center = GetComponent<CapsuleCollider>().center;
+                center.y -= GetComponent<CapsuleCollider>().radius;
+                GetComponent<CapsuleCollider>().center = center;
 
             }
             GetComponent<Rigidbody>().useGravity = true;
@@ -465,10 +465,10 @@ public class BotController : MonoBehaviour
             }
         }
 
-        GameObject objdist = new GameObject();
-        objdist.transform.SetParent(transform);
-        objdist.transform.position = deathArrowPosition.position + Vector3.up * 2f;
-        Instantiate(GameController.Instance.deathArrowPrefab, objdist.transform);
+        GameObject arrowHolder = new GameObject();
+        arrowHolder.transform.SetParent(transform);
+        arrowHolder.transform.position = deathArrowPosition.position + Vector3.up * 2f;
+        Instantiate(GameController.Instance.deathArrowPrefab, arrowHolder.transform);
     }
 
     public void GetHit(float dmg)
@@ -526,14 +526,14 @@ public class BotController : MonoBehaviour
         {
             if (col.gameObject.layer == LayerMask.NameToLayer("Water") && Type != BotType.Fish)
             {
-                wtmr = 5;
+                waitTimer = 5;
                 turnSpeed = 0;
                 tq = transform.rotation;
                 transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180, 0));
             }
             else if (!WithAnimation && Type != BotType.TamedAnimal)
             {
-                wtmr = 10;
+                waitTimer = 10;
                 turnSpeed = 0;
                 tq = transform.rotation;
                 transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180 + UnityEngine.Random.Range(-50, 50), 0));
@@ -546,7 +546,7 @@ public class BotController : MonoBehaviour
     {
         if (!canMoveInWater && col.tag != "Player" && HealthCurrent > 0 && col.tag == "botBorder" && Type != BotType.Fish)
         {
-            uwtmr = Time.deltaTime;
+            outOfBorderTimer = Time.deltaTime;
         }
     }
 
@@ -554,9 +554,9 @@ public class BotController : MonoBehaviour
     {
         if (!canMoveInWater && !WithAnimation && Type != BotType.TamedAnimal)
         {
-            if (wtmr == 0)
+            if (waitTimer == 0)
             {
-                wtmr = 3;
+                waitTimer = 3;
                 turnSpeed = 0;
                 tq = transform.rotation;
                 transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180 + UnityEngine.Random.Range(-50, 50), 0));
