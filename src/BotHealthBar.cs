@@ -29,7 +29,7 @@ public class BotHealthBar : MonoBehaviour {
 		if(barRenderer.isVisible) {
 			// With 30 of 120 health, percent is 0.25, so the indicator gets x scale 0.25 and the
 			// back part 0.75.
-			percent = (float)bot.HealthCurrent/bot.HealthMax;
+			percent = bot.HealthCurrent/bot.HealthMax;
 			barIndicatorTransform.localScale = new Vector3(percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);
 			barBackTransform.localScale = new Vector3(1f - percent, barBackTransform.localScale.y, barBackTransform.localScale.z);
 			transform.rotation = cameraTransform.rotation;
