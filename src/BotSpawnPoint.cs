@@ -28,11 +28,11 @@ public class BotSpawnPoint : MonoBehaviour {
 	public static List<GameObject> allBots;
 	static public int maxBotsInScene = 10;
 	Transform pltr;
-	Transform wtrtr;
-	float d;
-	float md;
+	Transform waterTransform;
+	float distance;
+	float nearestBotDistance;
 	float t;
-	GameObject g;
+	GameObject newBot;
 	int rnd;
 	// Use this for initialization
 	void Start () {
@@ -40,10 +40,10 @@ public class BotSpawnPoint : MonoBehaviour {
 		Destroy(GetComponent<MeshFilter>());
 		if(GameObject.FindGameObjectWithTag("Player") == null){return;}
 		pltr = GameObject.FindGameObjectWithTag("Player").transform;
-		wtrtr = GameObject.Find("WaterProDaytime").transform;
+		waterTransform = GameObject.Find("WaterProDaytime").transform;
 		bots = new List<GameObject>();
 		allBots = new List<GameObject>();
-		if(transform.position.y < wtrtr.position.y - 1F) {
+		if(transform.position.y < waterTransform.position.y - 1F) {
 			botType = BotType.Fish;
 		}
 		// A random start offset staggers the points. With timer 3, t starts in [-3, 0], so the
@@ -69,23 +69,23 @@ public class BotSpawnPoint : MonoBehaviour {
 	void CreateBot(BotType type) {
 		if(allBots.Count < maxBotsInScene){
 			if(bots.Count < maxBotsInSpawnPoint){
-				d = Vector3.Distance(pltr.position, transform.position);
-				if(d > minInstanceDistance && d <maxInstanceDistance){
-					md = 99999F;
+				distance = Vector3.Distance(pltr.position, transform.position);
+				if(distance > minInstanceDistance && distance <maxInstanceDistance){
+					nearestBotDistance = 99999F;
 					for(int i = 0; i < bots.Count; i++) {
 						if(bots[i] != null) {
-							d = Vector3.Distance(bots[i].transform.position, transform.position);
-							if(d > 0.001F && d < md){
-								md = d;
+							distance = Vector3.Distance(bots[i].transform.position, transform.position);
+							if(distance > 0.001F && distance < nearestBotDistance){
+								nearestBotDistance = distance;
 							}
 						} else { bots.RemoveAt(i--);}
 					}
 					// At fish points, 90% of attempts are stopped by forcing the spacing test to
 					// fail.
-					if(type == BotType.Fish && Random.Range(0,100) < 90) { md = 0F; }
+					if(type == BotType.Fish && Random.Range(0,100) < 90) { nearestBotDistance = 0F; }
 					// A bot spawns only if the nearest tracked bot is more than 8 units away. With
-					// no bots, md stays at 99999.
-					if(md > 8F) {
+					// no bots, nearestBotDistance stays at 99999.
+					if(nearestBotDistance > 8F) {
 						int j, total = 0;
 						for(j = 0; j < p.Length; j ++)
 							total = total + p[j];
@@ -98,12 +98,12 @@ public class BotSpawnPoint : MonoBehaviour {
 							if(total > randomPoint)
 								break;
 						}
-						g = Instantiate((type == BotType.Fish ? botFishes : type == BotType.Bird ? botBirds : botAnimals)[j], transform.position + new Vector3(0, 1F, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)))as GameObject;
-						BotController ct = g.GetComponent<BotController>();
-						if(ct){ct.WaterHeight = wtrtr.position.y - 2F;}
-						g.transform.SetParent(transform);
-						bots.Add(g);
-						allBots.Add(g);
+						newBot = Instantiate((type == BotType.Fish ? botFishes : type == BotType.Bird ? botBirds : botAnimals)[j], transform.position + new Vector3(0, 1F, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
+						BotController botController = newBot.GetComponent<BotController>();
+						if(botController){botController.WaterHeight = waterTransform.position.y - 2F;}
+						newBot.transform.SetParent(transform);
+						bots.Add(newBot);
+						allBots.Add(newBot);
 					}
 
 				}
