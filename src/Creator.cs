@@ -10,11 +10,11 @@ public class Creator : MonoBehaviour
 
 
     public float fbGridSize = 0.5f;
-    float tk;
+    float gridStep;
 
     public ItemType objtype;
-    MeshFilter rend;
-    MeshRenderer RendMesh;
+    MeshFilter meshFilter;
+    MeshRenderer meshRenderer;
     public GameObject obj;
     public Transform plrtr;
     public Material On;
@@ -55,9 +55,9 @@ public class Creator : MonoBehaviour
         gc.btnCreator.transform.localScale = new Vector3(0, 0, 0);
         gc.Slider.transform.localScale = new Vector3(0, 0, 0);
 
-        tk = fbGridSize * 2;
-        rend = GetComponent<MeshFilter>();
-        RendMesh = GetComponent<MeshRenderer>();
+        gridStep = fbGridSize * 2;
+        meshFilter = GetComponent<MeshFilter>();
+        meshRenderer = GetComponent<MeshRenderer>();
 
         slide = GameController.Instance.Slider.GetComponent<Slider>();
 
@@ -69,9 +69,9 @@ public class Creator : MonoBehaviour
     {
 
         
-        tk = (fbGridSize * k);
+        gridStep = (fbGridSize * k);
         tr.eulerAngles = new Vector3(offsetRotation.x, (slide.value * 45) + offsetRotation.y, offsetRotation.z);
-        tr.position = new Vector3(Mathf.Round(target.position.x / tk) * tk, Mathf.Round(target.position.y / tk) * tk, Mathf.Round(target.position.z / tk) * tk);
+        tr.position = new Vector3(Mathf.Round(target.position.x / gridStep) * gridStep, Mathf.Round(target.position.y / gridStep) * gridStep, Mathf.Round(target.position.z / gridStep) * gridStep);
         if (buildMode != buildMode.OnlyFloorCraft)
         {
             RaycastHit raycastHit = new RaycastHit();
@@ -81,7 +81,7 @@ public class Creator : MonoBehaviour
                 if (otherGameObject.layer == LayerMask.NameToLayer("Water"))
                 {
                     buildNow = false;
-                    RendMesh.material = Of;
+                    meshRenderer.material = Of;
                     Debug.DrawLine(tr.position, raycastHit.point, Color.blue);
                     return;
                 }
@@ -89,7 +89,7 @@ public class Creator : MonoBehaviour
                 {
                     Debug.DrawLine(tr.position, raycastHit.point, Color.white);
                 }
-                tr.localPosition = new Vector3(tr.localPosition.x, raycastHit.point.y + RendMesh.bounds.extents.y, tr.localPosition.z);
+                tr.localPosition = new Vector3(tr.localPosition.x, raycastHit.point.y + meshRenderer.bounds.extents.y, tr.localPosition.z);
             }
             tr.position += offsetPosition;
         }
@@ -104,7 +104,7 @@ public class Creator : MonoBehaviour
         {
             for (int i = 0; i < item.meshes.Length; i++)
             {
-                if (item.meshes[i].name + " Instance" == rend.mesh.name)
+                if (item.meshes[i].name + " Instance" == meshFilter.mesh.name)
                 {
                     item.GetComponentInChildren<MeshRenderer>().enabled = true;
                     item.GetComponent<BoxCollider>().enabled = true;
@@ -123,12 +123,12 @@ public class Creator : MonoBehaviour
         {
             if (canbuild)
             {
-                RendMesh.material = On;
+                meshRenderer.material = On;
                 gc.btnCreator.transform.localScale = new Vector3(1, 1, 1);
             }
             else
             {
-                RendMesh.material = Of;
+                meshRenderer.material = Of;
             }
         }
         else
@@ -147,7 +147,7 @@ public class Creator : MonoBehaviour
         }
 
         GetComponent<BoxCollider>().size = Vector3.one*0.45f;
-        rend.mesh = obj.GetComponent<ReferenceOnMeshFilter>().Mesh.sharedMesh;
+        meshFilter.mesh = obj.GetComponent<ReferenceOnMeshFilter>().Mesh.sharedMesh;
         transform.localScale = obj.transform.localScale;
         transform.rotation = obj.transform.rotation;
         offsetPosition = obj.GetComponent<ReferenceOnMeshFilter>().offsetPosition;
@@ -331,7 +331,7 @@ public class Creator : MonoBehaviour
         offsetScale = new Vector3(0, 0, 0);
 
         objtype = ItemType.Fists;
-        rend.mesh = null;
+        meshFilter.mesh = null;
         FindAllFloor();
         canbuild = false; // блокирует повтроные клики
         Destroy(gameObject.GetComponent<BoxCollider>());
@@ -352,7 +352,7 @@ public class Creator : MonoBehaviour
         Destroy(obj);
 
         objtype = ItemType.Fists;
-        rend.mesh = null;
+        meshFilter.mesh = null;
         FindAllFloor();
         canbuild = false;
     }
@@ -379,7 +379,7 @@ public class Creator : MonoBehaviour
         offsetRotation = new Vector3(0, 0, 0);
         offsetScale = new Vector3(0, 0, 0);
 
-        rend.mesh = null;
+        meshFilter.mesh = null;
         FindAllFloor();
         canbuild = false;
     }
