@@ -45,11 +45,10 @@ public class ArmoryItemSprite : MonoBehaviour
     public void Onclick()
     {
        
-        ItemStats i = ItemsSetup.Instance.itemsDictionary[Type];
       
             
         
-        ClothesStats cl = i as ClothesStats;
+        ClothesStats cl = ItemsSetup.Instance.itemsDictionary[Type] as ClothesStats;
         
         if(Type != ItemType.Fists && cl.slot == Slot.bag)
         {
