@@ -28,10 +28,10 @@ public class CameraPointer : MonoBehaviour
 
     void Update()
     {
-        Vector3 o;
-        o = pointer.transform.rotation.eulerAngles;
-        o.y = o.y - playerCamera.rotation.eulerAngles.y;
-        o.x = 90;
-        transform.rotation = Quaternion.Euler(o);
+        Vector3 angles;
+        angles = pointer.transform.rotation.eulerAngles;
+        angles.y = angles.y - playerCamera.rotation.eulerAngles.y;
+        angles.x = 90;
+        transform.rotation = Quaternion.Euler(angles);
     }
 }
