@@ -6,9 +6,9 @@ public class WeaponsStrenght : MonoBehaviour {
 	public WeaponController WC;
 
 	public float strenght = 10, strenghtMax = 10;
-	bool flag = false;
+	bool isBreaking = false;
 	float t = 0.0F;
-	ItemType itcurrent;
+	ItemType brokenWeaponType;
 	public ScreenItem screenItem;
 
 
@@ -34,7 +34,7 @@ public class WeaponsStrenght : MonoBehaviour {
 
 	public void Breaking(float damage)
 	{
-		if(!flag)
+		if(!isBreaking)
 		{
 			if(GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
 			{
@@ -43,8 +43,8 @@ public class WeaponsStrenght : MonoBehaviour {
 				if(weapon.Durability <= 0)
 				{
 					weapon.isEnchanted = false;
-					itcurrent = GameController.Instance.weaponController.currentWeaponType;
-					flag = true;
+					brokenWeaponType = GameController.Instance.weaponController.currentWeaponType;
+					isBreaking = true;
 					t = 1.0f; 
 				}
 			}
@@ -73,19 +73,19 @@ public class WeaponsStrenght : MonoBehaviour {
 		GameController.Instance.Equip(ItemType.Fists);
 		GameController.Instance.ConsumeItem(it);
 		LootJournal.Instance.AddText(it.ToString() + " is broken", ItemsSetup.Instance.itemsDictionary[it].inventoryItemSprite);
-		flag = false;
+		isBreaking = false;
 	}
 
 	public void Update()
 	{   
 		UpdateScreenImage();
-		if(flag)
+		if(isBreaking)
 		{   
 			t -= Time.deltaTime;
 			
 			if( t < 0 )
 			{					
-				BreakWeapon(itcurrent);
+				BreakWeapon(brokenWeaponType);
 			}
 		}
 	}
