@@ -123,7 +123,7 @@ public class WorldController : MonoBehaviour {
 
     private void CreateWorldPart(int dx, int dy)
     {
-        GameObject part = (GameObject)Instantiate(worldPart, transform);
+        GameObject part = Instantiate(worldPart, transform);
         WorldPart sc = part.GetComponent<WorldPart>();
         sc.dx = dx;
         sc.dy = dy;
