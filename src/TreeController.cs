@@ -94,16 +94,16 @@ public class TreeController : MonoBehaviour
         {
             for (int i = 0; i < loot.ingredients.Length; i++)
             {
-                int t = startCount[i];
+                int count = startCount[i];
 
                 for (int j = startCount[i]; j < loot.ingredients[i].count; j++)
                 {
                     if (Random.Range(0, 100) <= P[i])
                     {
-                        t++;
+                        count++;
                     }
                 }
-                GameController.Instance.LootTheItem(loot.ingredients[i].type, t);
+                GameController.Instance.LootTheItem(loot.ingredients[i].type, count);
             }
         }
 
