@@ -94,9 +94,9 @@ public class SoundManager : MonoBehaviour
 
     }
 
-    public void SetVolume(string namem, float value)
+    public void SetVolume(string name, float value)
     {
-        Transform t = transform.Find(namem);
+        Transform t = transform.Find(name);
 
         if (t)
             t.GetComponent<AudioSource>().volume = value;
@@ -110,21 +110,21 @@ public class SoundManager : MonoBehaviour
     {
         for (int i = 0; i < clips.Length; i++)
         {
-            GameObject p;
+            GameObject soundObject;
             // Reuses an existing child with the same name and only sets the clip, volume and loop
             // on it.
             Transform tr = transform.Find(clips[i].name);
             if (tr)
-                p = tr.gameObject;
+                soundObject = tr.gameObject;
             else
             {
-                p = new GameObject(clips[i].name);
-                p.transform.SetParent(transform);
-                p.AddComponent<AudioSource>();
+                soundObject = new GameObject(clips[i].name);
+                soundObject.transform.SetParent(transform);
+                soundObject.AddComponent<AudioSource>();
             }
-            p.GetComponent<AudioSource>().volume = clips[i].volume * 0.01f;
-            p.GetComponent<AudioSource>().clip = clips[i].clip;
-            p.GetComponent<AudioSource>().loop = clips[i].loop;
+            soundObject.GetComponent<AudioSource>().volume = clips[i].volume * 0.01f;
+            soundObject.GetComponent<AudioSource>().clip = clips[i].clip;
+            soundObject.GetComponent<AudioSource>().loop = clips[i].loop;
         }
     }
 
