@@ -12,25 +12,25 @@ public class WeaponTrigger : MonoBehaviour {
 		if (other.tag == "Animal"){
 			
 			weaponController.meleeTrigger.enabled = false;
-			BotController BC = other.GetComponent<BotController>();
+			BotController bot = other.GetComponent<BotController>();
 			WeaponsStrenght.Instance.Breaking(weapon.DurabilityOnUse);
-			if (BC!=null){
+			if (bot!=null){
 				float damage = Random.Range(weapon.damage/2f, weapon.damage);
-	            BC.GetHit(damage);
+	            bot.GetHit(damage);
 			}
             weaponController.meleeTrigger.enabled = false;
             weapon.swingDone = true;
 		}
 		else if (other.tag == "Tree"){
-			TreeController VC = other.GetComponentInParent<TreeController>();
+			TreeController tree = other.GetComponentInParent<TreeController>();
 			WeaponsStrenght.Instance.Breaking(weapon.DurabilityOnUse);
-			float demage = 0;
-			if (!VC.isWater){
+			float damage = 0;
+			if (!tree.isWater){
 				float weW = weapon.baseDamage * weapon.ResourcesCoafW;
 				float weS = weapon.baseDamage * weapon.ResourcesCoafS;
-				demage = VC.ArmorClassW * weW + VC.ArmorClassS * weS;
+				damage = tree.ArmorClassW * weW + tree.ArmorClassS * weS;
 			}
-			VC.ChangeHealth(-demage);
+			tree.ChangeHealth(-damage);
 			weaponController.meleeTrigger.enabled = false;
             weapon.swingDone = true;
 		}
