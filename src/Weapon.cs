@@ -97,7 +97,7 @@ public class Weapon : MonoBehaviour {
 	public float weaponGranade_rotation;
 
 	private Rigidbody playerRbody;
-	private WeaponController wp;
+	private WeaponController weaponController;
 	private PlayerController playerController;
 
 
@@ -106,10 +106,10 @@ public class Weapon : MonoBehaviour {
 		damage = baseDamage * DamageCoaf;
 
 		sound = GetComponent<AudioSource>();
-		wp = GetComponentInParent<WeaponController>();
+		weaponController = GetComponentInParent<WeaponController>();
 		if (!isBot){
-			if (wp!=null)
-				playerController = wp.GetComponent<PlayerController>();
+			if (weaponController!=null)
+				playerController = weaponController.GetComponent<PlayerController>();
 			if ((weaponType == WeaponType.Bow) && (arrowPrefab==null))
 				arrowPrefab = Resources.Load("Prefabs/ArrowPrefab");
 			if ((weaponType == WeaponType.FishingRod) && (playerRbody == null))
@@ -123,8 +123,8 @@ public class Weapon : MonoBehaviour {
 			if (animator!=null){
 				animator.SetTrigger("ChangeWeapon");
 				animator.SetFloat("Pose",(int)animationType);
-				wp.cameraAnimator.SetTrigger("ChangeWeapon");
-				wp.cameraAnimator.SetFloat("Pose",(int)animationType);
+				weaponController.cameraAnimator.SetTrigger("ChangeWeapon");
+				weaponController.cameraAnimator.SetFloat("Pose",(int)animationType);
 			}
 		}
 		else{
@@ -192,8 +192,8 @@ public class Weapon : MonoBehaviour {
 				}
 				
 				if (animator!=null){
-					wp.cameraAnimator.SetTrigger("Attack");
-					wp.cameraAnimator.SetFloat("Pose",(int)animationType+1);
+					weaponController.cameraAnimator.SetTrigger("Attack");
+					weaponController.cameraAnimator.SetFloat("Pose",(int)animationType+1);
 					animator.SetTrigger("Attack");
 					animator.SetFloat("Pose",(int)animationType+1);
 				}
@@ -222,8 +222,8 @@ public class Weapon : MonoBehaviour {
 					sound.Play();
 				}
 				if (animator!=null){
-					wp.cameraAnimator.SetTrigger("Attack");
-					wp.cameraAnimator.SetFloat("Pose",(int)animationType);
+					weaponController.cameraAnimator.SetTrigger("Attack");
+					weaponController.cameraAnimator.SetFloat("Pose",(int)animationType);
 					animator.SetTrigger("Attack");
 					animator.SetFloat("Pose",(int)animationType);
 				}
@@ -243,8 +243,8 @@ public class Weapon : MonoBehaviour {
 				}
 				
 				if (animator!=null){
-					wp.cameraAnimator.SetTrigger("Attack");
-					wp.cameraAnimator.SetFloat("Pose",(int)animationType+1);
+					weaponController.cameraAnimator.SetTrigger("Attack");
+					weaponController.cameraAnimator.SetFloat("Pose",(int)animationType+1);
 					animator.SetTrigger("Attack");
 					animator.SetFloat("Pose",(int)animationType+1);
 				}
@@ -259,8 +259,8 @@ public class Weapon : MonoBehaviour {
 					sound.Play();
 				}
 				if (animator!=null){
-					wp.cameraAnimator.SetTrigger("Attack");
-					wp.cameraAnimator.SetFloat("Pose",(int)animationType);
+					weaponController.cameraAnimator.SetTrigger("Attack");
+					weaponController.cameraAnimator.SetFloat("Pose",(int)animationType);
 					animator.SetTrigger("Attack");
 					animator.SetFloat("Pose",(int)animationType);
 				}
@@ -326,15 +326,15 @@ public class Weapon : MonoBehaviour {
 			if (weaponType == WeaponType.Melee){
 				if (swingTimer>0){
 					swingTimer -= Time.deltaTime;
-					if ((!wp.isAttacking)&&(!swingDone)){
-						wp.isAttacking = true;
+					if ((!weaponController.isAttacking)&&(!swingDone)){
+						weaponController.isAttacking = true;
 					}
 				}
 				else{
-					if (wp.isAttacking){
-						wp.isAttacking = false;
+					if (weaponController.isAttacking){
+						weaponController.isAttacking = false;
 						swingDone = true;
-						wp.meleeTrigger.enabled = false;
+						weaponController.meleeTrigger.enabled = false;
 					}
 				}
 			}
@@ -351,12 +351,12 @@ public class Weapon : MonoBehaviour {
 						bowIsPulled = true;
 				}
 				// Удочка закинута
-				Transform t = GameController.Instance.playerController.gameObject.transform;
+				Transform playerTransform = GameController.Instance.playerController.gameObject.transform;
 				if (bowIsPulled){
 					if (fishTimer<=0){
-						Debug.DrawRay(t.position+t.forward*3, Vector3.down);
+						Debug.DrawRay(playerTransform.position+playerTransform.forward*3, Vector3.down);
 						RaycastHit hit;
-						if (Physics.Raycast(t.position+t.forward*3+t.up*3, Vector3.down, out hit, 5)){
+						if (Physics.Raycast(playerTransform.position+playerTransform.forward*3+playerTransform.up*3, Vector3.down, out hit, 5)){
 							if (hit.collider.gameObject.layer == LayerMask.NameToLayer("Water")){
 								fishTimer = fishTime;
 							}
@@ -368,7 +368,7 @@ public class Weapon : MonoBehaviour {
 						}
 					}
 				}
-				Vector3 v = playerLastPosition-t.position;
+				Vector3 v = playerLastPosition-playerTransform.position;
 				if (v.sqrMagnitude>0.1f){
 					fishIsCaught=false;
 					fishTimer = 0f;
@@ -394,8 +394,8 @@ public class Weapon : MonoBehaviour {
 		if (isFlare){
 			if (flareLifeTime>0)
 				flareLifeTime--;
-			else if (wp.fireFlare.activeSelf)
-				wp.fireFlare.SetActive(false);
+			else if (weaponController.fireFlare.activeSelf)
+				weaponController.fireFlare.SetActive(false);
 		}
 	}
 
@@ -423,32 +423,32 @@ public class Weapon : MonoBehaviour {
 					}
 					else if (isFlare){
 						flareLifeTime = 10;
-						if (!wp.fireFlare.activeSelf)
-							wp.fireFlare.SetActive(true);
-						wp.fireFlare.transform.position = hit.point;
+						if (!weaponController.fireFlare.activeSelf)
+							weaponController.fireFlare.SetActive(true);
+						weaponController.fireFlare.transform.position = hit.point;
 					}
 				}
 				else if (hit.collider.tag == "Animal"){
-					BotController BC = hit.transform.GetComponent<BotController>();
-					BC.GetHit(Random.Range(damage*0.8f, damage));
+					BotController bot = hit.transform.GetComponent<BotController>();
+					bot.GetHit(Random.Range(damage*0.8f, damage));
 				}
 				else if (isFlare){
 					flareLifeTime = 10;
-					if (!wp.fireFlare.activeSelf)
-					wp.fireFlare.SetActive(true);
-					wp.fireFlare.transform.position = hit.point;
+					if (!weaponController.fireFlare.activeSelf)
+					weaponController.fireFlare.SetActive(true);
+					weaponController.fireFlare.transform.position = hit.point;
 				}
 			}
 		}
 		else if (weaponType == WeaponType.Melee ){
 
 			if (animator!=null){
-				wp.cameraAnimator.SetTrigger("Attack");
-				wp.cameraAnimator.SetFloat("Pose",(int)animationType);
+				weaponController.cameraAnimator.SetTrigger("Attack");
+				weaponController.cameraAnimator.SetFloat("Pose",(int)animationType);
 				animator.SetTrigger("Attack");
 				animator.SetFloat("Pose",(int)animationType);
 			}
-			wp.meleeTrigger.enabled = true;
+			weaponController.meleeTrigger.enabled = true;
 
 			swingTimer = swingTime;
 			swingDone = false;
