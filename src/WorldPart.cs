@@ -93,13 +93,13 @@ public class WorldPart : MonoBehaviour
             }
         }
     }
-    private Island CreateIsland(int island, Transform at)
+    private Island CreateIsland(int islandIndex, Transform at)
     {
-        GameObject islandObj = Instantiate(WorldController.Instance.islands[island]);
+        GameObject islandObj = Instantiate(WorldController.Instance.islands[islandIndex]);
         islandObj.transform.SetParent(at);
         islandObj.transform.localPosition = Vector3.zero;
         // Stores the prefab index so Saving can write it back.
-        islandObj.GetComponent<Island>().islandIdent = island;
+        islandObj.GetComponent<Island>().islandIdent = islandIndex;
         return islandObj.GetComponent<Island>();
     }
 
