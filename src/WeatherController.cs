@@ -25,12 +25,12 @@ public class WeatherController : MonoBehaviour
             {
                 timer = Random.Range(minChangeTime, maxChangeTime);
                 ParticleSystem.EmissionModule em = ps.emission;
-                ParticleSystem.MinMaxCurve den = em.rateOverTime;
-                float den2 = den.constantMax;
-                den2 = Mathf.Clamp(den2 + Random.Range(-80, 80), 0, 200);
-                den.constantMax = den2;
-                em.rateOverTime = den;
-                print("change Weather to " + den2);
+                ParticleSystem.MinMaxCurve rateCurve = em.rateOverTime;
+                float rate = rateCurve.constantMax;
+                rate = Mathf.Clamp(rate + Random.Range(-80, 80), 0, 200);
+                rateCurve.constantMax = rate;
+                em.rateOverTime = rateCurve;
+                print("change Weather to " + rate);
             }
         }
     }
