@@ -90,7 +90,7 @@ public class VehicleAirplane : MonoBehaviour {
 	float v;
 	float acc;
 	float acct;
-	float accc;
+	float thrust;
 	float qe;
 	
 	void FixedUpdate () {
@@ -128,27 +128,27 @@ public class VehicleAirplane : MonoBehaviour {
 				
 				// acc
 				if(Mathf.Abs(acc) > 0.1f) {
-					accc += Time.fixedDeltaTime;
-					if(accc > 5f) {
-						accc = 5f;
+					thrust += Time.fixedDeltaTime;
+					if(thrust > 5f) {
+						thrust = 5f;
 					}
 					
 					
-					rb.AddForce(transform.up*accc /4.5f);
+					rb.AddForce(transform.up*thrust /4.5f);
 					
 					transform.Rotate(speedRot * -0.011f * Time.fixedDeltaTime, 0f, 0f);
 					
 				}
 				else {
-					accc -= Time.fixedDeltaTime * 0.25f;
-					if(accc < 0f) {
-						accc = 0f;
+					thrust -= Time.fixedDeltaTime * 0.25f;
+					if(thrust < 0f) {
+						thrust = 0f;
 					}
 				}
 				
 				
 				rb.AddForce(transform.forward*speed*0.5f);
-				rb.AddForce(transform.forward*speed*accc/5f);
+				rb.AddForce(transform.forward*speed*thrust/5f);
 				
 			}
 			else {
@@ -165,9 +165,9 @@ public class VehicleAirplane : MonoBehaviour {
 				
 				// acc
 				if(Mathf.Abs(acc) > 0.1f) {
-					accc += Time.fixedDeltaTime;
-					if(accc > 5f) {
-						accc = 5f;
+					thrust += Time.fixedDeltaTime;
+					if(thrust > 5f) {
+						thrust = 5f;
 					}
 					
 					
@@ -178,15 +178,15 @@ public class VehicleAirplane : MonoBehaviour {
 					
 				}
 				else {
-					accc -= Time.fixedDeltaTime * 0.25f;
-					if(accc < 0f) {
-						accc = 0f;
+					thrust -= Time.fixedDeltaTime * 0.25f;
+					if(thrust < 0f) {
+						thrust = 0f;
 					}
 				}
 				
 				
 				
-				rb.AddForce(transform.forward*speed*accc/5f);
+				rb.AddForce(transform.forward*speed*thrust/5f);
 			}
 			
 		}
