@@ -17,7 +17,7 @@ public class StatBar : MonoBehaviour
 
     public bool inverse = false;
 
-    float dx;
+    float fill;
 
     void Awake()
     {
@@ -49,9 +49,9 @@ public class StatBar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        dx = ((float)pcur - (float)pmin) / (pmax - pmin);
-        dx = Mathf.Clamp01(dx);
-        indicatorImage.fillAmount = dx;
+        fill = ((float)pcur - pmin) / (pmax - pmin);
+        fill = Mathf.Clamp01(fill);
+        indicatorImage.fillAmount = fill;
         if (textIndicator != null)
         {
             if (isCurrentAndMax)
@@ -62,11 +62,11 @@ public class StatBar : MonoBehaviour
             {
                 if (inPercent)
                 {
-                    textIndicator.text = (Mathf.Round(dx * 100)).ToString();
+                    textIndicator.text = (Mathf.Round(fill * 100)).ToString();
                 }
                 else
                 {
-                    textIndicator.text = (Mathf.Round((float)pcur)).ToString();
+                    textIndicator.text = (Mathf.Round(pcur)).ToString();
                 }
             }
         }

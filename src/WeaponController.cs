@@ -79,8 +79,8 @@ public class WeaponController : MonoBehaviour {
 
 // -------  Arm position
 
-	public void ArtTo(Vector3 _v){
-		arm.LookAt(_v);		
+	public void ArtTo(Vector3 target){
+		arm.LookAt(target);		
 		float x,y;
 		x = arm.rotation.eulerAngles.x;
 		y = arm.rotation.eulerAngles.y;
